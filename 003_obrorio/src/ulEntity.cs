@@ -1,0 +1,16 @@
+namespace obrorio
+{
+	/// <summary>
+	/// Summary description for Entity.
+	/// </summary>
+	public abstract class ulEntity
+	{
+		/// <summary>
+		/// Each concrete entity keeps its own backing field for the name.
+		/// </summary>
+		public abstract string Name{get; set;}
+
+		public ulEntity()
+		{}
+	}
+}
