@@ -70,10 +70,10 @@ namespace obrorio
 				// The trailing-backslash check keeps the separator from doubling: "D:\" gives
 				// "D:\a.txt", and "D:\bk" gives "D:\bk\a.txt". If the destination is empty after
 				// trimming, this index throws.
-				if(destination[destination.Length - 1] == @"\"[0])
+				if(destination[destination.Length - 1] == Path.DirectorySeparatorChar)
 					return destination + m_sName;
 				else
-					return destination + @"\" + m_sName;
+					return destination + Path.DirectorySeparatorChar + m_sName;
 			}
 		}
 

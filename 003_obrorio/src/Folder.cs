@@ -99,10 +99,10 @@ namespace obrorio
 					return null;
 
 				destination = destination.Trim();
-				if(destination[destination.Length - 1] == @"\"[0])
+				if(destination[destination.Length - 1] == Path.DirectorySeparatorChar)
 					return destination + m_sName;
 				else
-					return destination + @"\" + m_sName;
+					return destination + Path.DirectorySeparatorChar + m_sName;
 			}
 		}
 
@@ -232,8 +232,8 @@ namespace obrorio
 		public void AddFolderRecursively(string sPath, bool pbAssignFolderName)
 		{
 			// Splitting "C:\a\b\" gives "C:","a","b","", so the second-to-last token "b" is the
-			// name. Without the trailing backslash, "C:\a\b" would give "a".
-			string[] allTokens = sPath.Split(new char[]{'\\'}, sPath.Length);
+			// name. Without the trailing separator, "C:\a\b" would give "a".
+			string[] allTokens = sPath.Split(new char[]{Path.DirectorySeparatorChar}, sPath.Length);
 
 			//if we have minimum 2 Folder (one is just empty)
 			if(allTokens.GetLength(0) >= 2)
@@ -246,8 +246,8 @@ namespace obrorio
 				foreach(string sFile in sDirs)
 				{
 					Folder oFolder = new Folder();
-					// A backslash is appended so the split above yields this subfolder's own name.
-					oFolder.AddFolderRecursively(sFile +"\\", true);
+					// A separator is appended so the split above yields this subfolder's own name.
+					oFolder.AddFolderRecursively(sFile + Path.DirectorySeparatorChar, true);
 					AddFolder(oFolder);
 				}
 			}
@@ -281,10 +281,9 @@ namespace obrorio
 
 		private void SetArchiveFlag(string pFileFullPath)
 		{
-			FileAttributes colAtt = System.IO.File.GetAttributes(pFileFullPath);
-			// XOR toggles the Archive bit: a set flag is cleared and a clear flag is set, so
-			// calling this twice restores the original state.
-			System.IO.File.SetAttributes(pFileFullPath, colAtt ^ FileAttributes.Archive);
+			FileAttributes colAtt = ArchiveAttribute.ArchiveFile.GetAttributes(pFileFullPath);
+			// Clears the Archive bit: the file is burned.
+			ArchiveAttribute.ArchiveFile.SetAttributes(pFileFullPath, colAtt & ~FileAttributes.Archive);
 		}
 
 		public void SetArchiveRecurse()
@@ -322,11 +321,12 @@ namespace obrorio
 				int iNumberOfFolders = m_alFolders[0].m_alFolders.Count;
 				if(iNumberOfFolders>0)
 				{
-					// When no dates are passed, the dates are taken from folder names.
+					// When no dates are passed, the dates are taken from the first and last date
+					// folder names.
 					if(psDateFrom==null && psDateTo==null)
 					{
 						sFrom = m_alFolders[0].Name;
-						sTo = m_alFolders[iNumberOfFolders-1].Name;
+						sTo = m_alFolders[m_alFolders.Count-1].Name;
 					}
 					else
 					{
@@ -337,24 +337,24 @@ namespace obrorio
 						// The next number is computed before the record is appended. Reading it
 						// back from the last line afterwards gives the number of the record just
 						// written.
-						string sRecord = GetNextCdNumber(@"CDInfo\CdsNames")
+						string sRecord = GetNextCdNumber(Path.Combine("CDInfo", "CdsNames"))
 							+ " " +
 							GetValidDateFormat(sFrom)
 							+ " " +
 							GetValidDateFormat(sTo);
 
-					FileInfo fiCDsNames = new FileInfo(@"CDInfo\CdsNames"); 
+					FileInfo fiCDsNames = new FileInfo(Path.Combine("CDInfo", "CdsNames")); 
 					StreamWriter sw = fiCDsNames.AppendText();
 					sw.WriteLine(sRecord); 
 					sw.Close();
 
 					// The last line of CdsNames is now the new record, so this returns its number.
 					// For "8 20200101 20200131" it returns "8".
-					string sBratavoNumberInCDsNamesFile = "brataVo_CD_"+GetCurrentCdNumber(@"CDInfo\CdsNames");
+					string sBratavoNumberInCDsNamesFile = "brataVo_CD_"+GetCurrentCdNumber(Path.Combine("CDInfo", "CdsNames"));
 
-					CreateNewFile(@"CDInfo\"+sBratavoNumberInCDsNamesFile);
+					CreateNewFile(Path.Combine("CDInfo", sBratavoNumberInCDsNamesFile));
 
-					FileInfo fiCD = new FileInfo(@"CDInfo\"+sBratavoNumberInCDsNamesFile); 
+					FileInfo fiCD = new FileInfo(Path.Combine("CDInfo", sBratavoNumberInCDsNamesFile)); 
 					StreamWriter swCD = fiCD.AppendText();
 
 					swCD.WriteLine("JALSATIA backup from:" + GetValidDateFormat(sFrom) +"  To:" + GetValidDateFormat(sTo));
