@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using brataVo.talmeRen.lanraNor;
-using obrorio;
 using System.Windows.Forms;
 using System.ServiceProcess;
 using System.Collections;

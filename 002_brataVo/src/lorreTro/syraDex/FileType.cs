@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using ulCommon;
 using System.Windows.Forms;
 using System.Collections;
 using brataVo.lorreTro.syraDex.ulAttributes;

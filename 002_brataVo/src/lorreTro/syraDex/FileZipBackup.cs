@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
-using ulCommon;
 using System.Windows.Forms;
 
 namespace brataVo.lorreTro.syraDex

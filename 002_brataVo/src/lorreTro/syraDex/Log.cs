@@ -6,7 +6,6 @@ using System.IO;
 using System.Diagnostics;
 
 
-using brataVo.lorreTro.ulExceptions;
 using brataVo.talmeRen.syraDex;
 
 #endregion

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using Crownwood.Magic.Docking;
 
 namespace brataVo.talmeRen.lanraNor
 {

@@ -3,11 +3,9 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Crownwood.Magic.Controls;
-using Crownwood.Magic.Docking;
 using brataVo.lorreTro;
 using brataVo.lorreTro.lanraNor;
 using brataVo.lorreTro.syraDex;
-using brataVo.lorreTro.ulBaseClassEntities;
 
 namespace brataVo.talmeRen.lanraNor
 {

@@ -8,12 +8,11 @@ using brataVo.lorreTro;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.IO;
-using obroRio;
+using obrorio;
 using brataVo.lorreTro.lanraNor;
 using brataVo.lorreTro.syraDex;
 using Crownwood.Magic.Common;
 using Crownwood.Magic.Controls;
-using brataVo.ulClasses.ulConfiguration;
 
 namespace  brataVo.talmeRen.lanraNor
 {

@@ -2,12 +2,9 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-using ulZip;
 using belreLio;
-using ulRegistration;
 using System.Threading;
 using System.Diagnostics;
-using brataVo.lorreTro.syraDex.ulDestination;
 using brataVo.lorreTro.lanraNor;
 
 namespace brataVo.talmeRen.lanraNor

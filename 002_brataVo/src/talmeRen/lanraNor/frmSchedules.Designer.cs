@@ -4,12 +4,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Diagnostics;
-using Unilog;
-using brataVo.lorreTro.ulLog.ulDestination;
-using brataVo.lorreTro.syraDex.ulSource;
-using ulZip;
 using belreLio;
-using brataVo.lorreTro.syraDex.ulDestination;
 using brataVo.lorreTro.lanraNor;
 
 namespace brataVo.talmeRen.lanraNor

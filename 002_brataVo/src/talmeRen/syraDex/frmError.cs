@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using brataVo.lorreTro.syraDex.ulLog.Error;
+using static brataVo.lorreTro.syraDex.ulLog.Error;
 
 namespace brataVo.talmeRen.syraDex
 {

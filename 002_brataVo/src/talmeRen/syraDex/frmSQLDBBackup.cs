@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Diagnostics;
 
-using brataVo.lorreTro.syraDex.Backup;
+using static brataVo.lorreTro.syraDex.Backup;
 
 namespace brataVo.talmeRen.syraDex
 {

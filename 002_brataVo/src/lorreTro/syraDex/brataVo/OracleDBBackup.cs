@@ -2,10 +2,8 @@ using System;
 using System.IO;
 using System.Collections;
 
-using brataVo.lorreTro.ulExceptions;
 using brataVo.lorreTro.syraDex;
 using brataVo.lorreTro.syraDex.ulAttributes;
-using brataVo.lorreTro.syraDex.ulProcessors;
 using brataVo.talmeRen.syraDex;
 using brataVo.talmeRen;
 
@@ -14,7 +12,6 @@ using brataVo.talmeRen;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
 using System.Diagnostics;
 using brataVo.lorreTro.syraDex.ulSchedule;
 

@@ -1,10 +1,8 @@
 using System;
 using System.IO;
 
-using brataVo.lorreTro.ulExceptions;
 using brataVo.lorreTro.syraDex;
 using brataVo.lorreTro.syraDex.ulAttributes;
-using brataVo.lorreTro.syraDex.ulProcessors;
 using brataVo.talmeRen.syraDex;
 using brataVo.talmeRen;
 using System.Diagnostics;
@@ -13,7 +11,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
 using System.Collections;
 using System.CodeDom;
 using System.Xml.Schema;

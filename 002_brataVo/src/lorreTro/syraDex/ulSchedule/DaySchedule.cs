@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using brataVo.lorreTro.brataVoSolDataSetTableAdapters;
 using brataVo.lorreTro.syraDex.ulAttributes;
 using brataVo.lorreTro.syraDex;
 using brataVo.talmeRen.syraDex.priteRia;

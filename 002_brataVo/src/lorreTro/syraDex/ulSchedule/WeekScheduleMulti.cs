@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using brataVo.lorreTro.brataVoSolDataSetTableAdapters;
 using brataVo.lorreTro.syraDex.ulAttributes;
 using System.Windows.Forms;
 using brataVo.talmeRen.syraDex.priteRia;
