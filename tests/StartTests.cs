@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using brataVo.talmeRen;
+using brataVo.talmeRen.lanraNor;
+using Xunit;
+
+public class StartTests
+{
+	[Fact]
+	public void MainWindowOpensEachPageFromItsLeftList()
+	{
+		frmBackupManage main = App.Main;
+		App.Run(delegate
+		{
+			Assert.Equal("brataVos Manager (TRIAL Version)", main.Text);
+			ListView left = (ListView)App.Field(main, "lvLeft");
+			Panel right = (Panel)App.Field(main, "pRight");
+			Assert.IsType<frmWelcome>(right.Controls[0]);
+			Type[] pages = { typeof(frmFileTypes), typeof(frmSchedules), typeof(frmBackupTabs), typeof(frmExecute),
+				typeof(frmLogs), typeof(frmBurn), typeof(frmFindBackup), typeof(frmSettings) };
+			for (int i = 0; i < pages.Length; i++)
+			{
+				left.Items[i].Selected = true;
+				App.Call(main, "lvLeft_ItemActivate", left, EventArgs.Empty);
+				Assert.IsType(pages[i], right.Controls[0]);
+			}
+			Crownwood.Magic.Controls.TabControl tabs = (Crownwood.Magic.Controls.TabControl)App.Field(frmBackupTabs.Singleton, "tcBackups");
+			for (int i = tabs.TabCount - 1; i >= 0; i--)
+				tabs.SelectedIndex = i;
+			Assert.IsType<frmBackups>(tabs.SelectedTab.Controls[0]);
+		});
+	}
+
+	[Fact]
+	public void TrialRefusesToRunAfterThirtyDays()
+	{
+		string trial = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "brataVo", "trialstart");
+		Registration.ulRegistration registration = new Registration.ulRegistration();
+		Assert.True(registration.CanRun());
+		string kept = File.ReadAllText(trial);
+		try
+		{
+			File.WriteAllText(trial, DateTime.UtcNow.AddDays(-31).Ticks.ToString());
+			Assert.False(registration.CanRun());
+			Assert.False(registration.RegistrateProduct("AAAABBBBCCCCDDDDEEEE"));
+		}
+		finally
+		{
+			File.WriteAllText(trial, kept);
+		}
+	}
+}
