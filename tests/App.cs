@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -41,13 +42,66 @@ public static class App
 	{
 		Exception error = null;
 		lock (Folder) StartUIThread();
-		s_ui.Invoke((MethodInvoker)delegate
+		IAsyncResult done = s_ui.BeginInvoke((MethodInvoker)delegate
 		{
 			Environment.CurrentDirectory = Folder;
 			Environment.SetEnvironmentVariable("XPBURN_DRIVES", Path.Combine(Folder, "drive"));
+			s_answers.Clear();
+			Messages.Clear();
 			try { action(); } catch (Exception e) { error = e; }
 		});
+		if (!done.AsyncWaitHandle.WaitOne(60000))
+			throw new TimeoutException("The program is still waiting, probably for a window nobody answered");
 		if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+	}
+
+	private static readonly Queue<KeyValuePair<string, Action<Form>>> s_answers = new Queue<KeyValuePair<string, Action<Form>>>();
+	private static System.Windows.Forms.Timer s_timer;
+
+	/// <summary>The texts of the message boxes answered during this Run.</summary>
+	public static readonly List<string> Messages = new List<string>();
+
+	/// <summary>
+	/// Answers, in the order queued, the windows the program opens: once a form of the class
+	/// named formType is shown, answer fills it in and closes it, as a user would.
+	/// </summary>
+	public static void Answer(string formType, Action<Form> answer)
+	{
+		s_answers.Enqueue(new KeyValuePair<string, Action<Form>>(formType, answer));
+		if (s_timer != null) return;
+		s_timer = new System.Windows.Forms.Timer();
+		s_timer.Interval = 50;
+		s_timer.Tick += delegate
+		{
+			if (s_answers.Count == 0) return;
+			foreach (Form form in Application.OpenForms)
+			{
+				if (form.GetType().Name != s_answers.Peek().Key || !form.Visible) continue;
+				s_answers.Dequeue().Value(form);
+				return;
+			}
+		};
+		s_timer.Start();
+	}
+
+	/// <summary>Answers the next message box with result, keeping its text in Messages.</summary>
+	public static void AnswerMessage(DialogResult result)
+	{
+		Answer("MessageBoxForm", delegate (Form box)
+		{
+			Messages.Add((string)Field(box, "msgbox_text"));
+			box.DialogResult = result;
+		});
+	}
+
+	public static void Set(object owner, string field, string text)
+	{
+		((Control)Field(owner, field)).Text = text;
+	}
+
+	public static void Click(object owner, string handler, string toolBarButton)
+	{
+		Call(owner, handler, null, new ToolBarButtonClickEventArgs((ToolBarButton)Field(owner, toolBarButton)));
 	}
 
 	/// <summary>The main window, shown on first use; its Load builds the BackupSolution.</summary>

@@ -13,7 +13,8 @@ namespace belreLio
 		
 		private bool m_ExtensionOnly;
 		/// <summary>
-		/// This defaults to false, so no input is filtered until it is set.
+		/// Set, the box takes a list of extensions such as *.txt;*.doc; cleared (the default), it
+		/// refuses the characters a file type name cannot contain.
 		/// </summary>
 		public bool ExtensionOnly
 		{
@@ -288,9 +289,13 @@ namespace belreLio
 			// The handler is attached only to this control's own KeyPress, so the sender is always
 			// a belreLio and the cast holds.
 			belreLio controlToEdit = (belreLio) sender;
-			// With ExtensionOnly off, no check runs and the key keeps its default Handled value of
-			// false, so every key is accepted.
+			// With ExtensionOnly on the key must fit the extension mask, otherwise it must be a
+			// character allowed in a file type name.
 			if (controlToEdit.m_ExtensionOnly)
+			{
+				controlToEdit.MaskExtension(e);
+			}
+			else
 			{
 				controlToEdit.IsCorrectCharacter(e);
 			}

@@ -176,12 +176,14 @@ namespace brataVo.lorreTro.lanraNor
 		}
 
 		/// <summary>
-		/// The editor runs before adding, so a schedule deleted in the editor is dropped by Add.
+		/// The editor runs before adding, so a schedule deleted in the editor is dropped by Add;
+		/// the timer is reset once the new schedule is in the collection.
 		/// </summary>
 		private void AddNewSchedule(Schedule psSchedule)
 		{
 			psSchedule.ShowEditor();
 			Add(psSchedule);
+			talmeRen.frmBackupManage.Singleton.ResetTimer();
 		}
 
 

@@ -147,7 +147,6 @@ namespace brataVo.talmeRen.lanraNor
 			// Adding the form to this page's controls takes it out of any page that held it
 			// before, since a control has one parent.
 			ptpPage.Controls.Add(pfForm);
-			pfForm.OnShow();
 			pfForm.Show();
 			pfForm.Dock = System.Windows.Forms.DockStyle.Fill;
 			pfForm.BringToFront();

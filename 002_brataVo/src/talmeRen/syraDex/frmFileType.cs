@@ -474,6 +474,13 @@ namespace brataVo.talmeRen.syraDex
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     e.Cancel = true;
                 }
+                else
+                    if (!Array.TrueForAll((string[])Extensions.ToArray(typeof(string)), CorrectSingleExtension))
+                {
+                    MessageBox.Show("Each extension must be written as *.ext, for example *.txt.", "Wrong text!",
+                        MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    e.Cancel = true;
+                }
 
                 if (NewCreated == true)
                     NewCreated = false;

@@ -68,18 +68,19 @@ namespace brataVo.lorreTro.syraDex.ulSchedule
         {
             DateTime dtTmp = dtNow;
 
-            // Cut to midnight. The full offset, days plus time, is added back later.
+            // Cut to midnight on the 1st of the month. The full offset, days plus time, is added
+            // back later.
             dtTmp = dtTmp.Add(-dtTmp.TimeOfDay);
-            // Subtracting the day number moves to the last day of the previous month. For example,
-            // 15 March becomes 28 or 29 February.
-            dtTmp = dtTmp.AddDays(-dtTmp.Day);
-            dtTmp = dtTmp.AddMonths(1);
+            DateTime dtMonth = dtTmp.AddDays(1 - dtTmp.Day);
+            // The last day of the month is the day before the 1st of the next one. For example,
+            // 15 March becomes 31 March.
+            dtTmp = dtMonth.AddMonths(1).AddDays(-1);
             dtTmp = dtTmp.AddDays(-m_tsDayAndTime.Days * 2);
             dtTmp = dtTmp.Add(m_tsDayAndTime);
 
-            // If the computed time has already passed, move it one month on.
+            // If the computed time has already passed, count back from the end of the next month.
             if ((dtTmp - dtNow) < TimeSpan.Zero)
-                dtTmp = dtTmp.AddMonths(1);
+                dtTmp = dtMonth.AddMonths(2).AddDays(-1).AddDays(-m_tsDayAndTime.Days * 2).Add(m_tsDayAndTime);
 
                 return dtTmp;
         }

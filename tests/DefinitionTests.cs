@@ -1,0 +1,65 @@
+using System.Collections;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using brataVo.lorreTro;
+using brataVo.lorreTro.syraDex;
+using brataVo.talmeRen.lanraNor;
+using brataVo.talmeRen.syraDex;
+using Xunit;
+
+public class DefinitionTests
+{
+	private static BackupXML Saved()
+	{
+		BackupXML saved = new BackupXML();
+		saved.ReadXml(Path.Combine(App.Folder, "BackupXML.xml"));
+		return saved;
+	}
+
+	private static void Select(ListView list, string text)
+	{
+		foreach (ListViewItem item in list.Items) item.Selected = item.Text == text;
+	}
+
+	[Fact]
+	public void FileTypeIsCreatedEditedDeletedAndKept()
+	{
+		App.Main.ToString();
+		App.Run(delegate
+		{
+			frmFileTypes page = frmFileTypes.Singleton;
+			ListView list = (ListView)App.Field(page, "lvFileTypes");
+			string icon = Path.Combine(App.Folder, "icon.png");
+			new Bitmap(16, 16).Save(icon);
+			App.Answer("frmFileType", delegate (Form dialog)
+			{
+				frmFileType fileType = (frmFileType)dialog;
+				fileType.Name = "Documents";
+				App.Set(fileType, "tbFileTypeExtension", "*.txt;*.doc");
+				fileType.IconName = icon;
+				fileType.IconImage = new Bitmap(icon);
+				dialog.DialogResult = DialogResult.OK;
+			});
+			App.Click(page, "tobFileTypes_ButtonClick", "btnAddFileType");
+			FileType created = list.Items.Cast<FileType>().Single(f => f.Name == "Documents");
+			Assert.Equal(new[] { "*.txt", "*.doc" }, created.Extensions.Cast<string>());
+			BackupXML saved = Saved();
+			Assert.Equal("Documents", saved.FILE_TYPE.Rows.Cast<BackupXML.FILE_TYPERow>().Single(r => r.FT_ID == created.ID).FT_Name);
+			Assert.Equal(new[] { "*.txt", "*.doc" }, saved.EXTENSIONS.Rows.Cast<BackupXML.EXTENSIONSRow>().Where(r => r.EX_FT_ID == created.ID).Select(r => r.EX_Extension));
+
+			Select(list, "Documents");
+			App.Answer("frmFileType", delegate (Form dialog) { ((frmFileType)dialog).Name = "Texts"; dialog.DialogResult = DialogResult.OK; });
+			App.Call(page, "lvFileTypes_DoubleClick", list, System.EventArgs.Empty);
+			Assert.Equal("Texts", Saved().FILE_TYPE.Rows.Cast<BackupXML.FILE_TYPERow>().Single(r => r.FT_ID == created.ID).FT_Name);
+
+			Select(list, "Texts");
+			App.AnswerMessage(DialogResult.OK);
+			App.Click(page, "tobFileTypes_ButtonClick", "btnDeleteFileType");
+			Assert.Equal("Are you sure you want to delete item ?", App.Messages.Single());
+			Assert.DoesNotContain(created, list.Items.Cast<FileType>());
+			Assert.DoesNotContain(Saved().FILE_TYPE.Rows.Cast<BackupXML.FILE_TYPERow>(), r => r.FT_ID == created.ID);
+		});
+	}
+}
