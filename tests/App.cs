@@ -42,13 +42,20 @@ public static class App
 	{
 		Exception error = null;
 		lock (Folder) StartUIThread();
+		if (!s_ui.InvokeRequired)
+		{
+			action();
+			return;
+		}
 		IAsyncResult done = s_ui.BeginInvoke((MethodInvoker)delegate
 		{
 			Environment.CurrentDirectory = Folder;
 			Environment.SetEnvironmentVariable("XPBURN_DRIVES", Path.Combine(Folder, "drive"));
 			s_answers.Clear();
 			Messages.Clear();
+			s_answerError = null;
 			try { action(); } catch (Exception e) { error = e; }
+			error = s_answerError ?? error;
 		});
 		if (!done.AsyncWaitHandle.WaitOne(60000))
 			throw new TimeoutException("The program is still waiting, probably for a window nobody answered");
@@ -57,6 +64,7 @@ public static class App
 
 	private static readonly Queue<KeyValuePair<string, Action<Form>>> s_answers = new Queue<KeyValuePair<string, Action<Form>>>();
 	private static System.Windows.Forms.Timer s_timer;
+	private static Exception s_answerError;
 
 	/// <summary>The texts of the message boxes answered during this Run.</summary>
 	public static readonly List<string> Messages = new List<string>();
@@ -77,7 +85,8 @@ public static class App
 			foreach (Form form in Application.OpenForms)
 			{
 				if (form.GetType().Name != s_answers.Peek().Key || !form.Visible) continue;
-				s_answers.Dequeue().Value(form);
+				try { s_answers.Dequeue().Value(form); }
+				catch (Exception e) { s_answerError = e; form.DialogResult = DialogResult.Cancel; }
 				return;
 			}
 		};
@@ -92,6 +101,11 @@ public static class App
 			Messages.Add((string)Field(box, "msgbox_text"));
 			box.DialogResult = result;
 		});
+	}
+
+	public static void SetProperty(object owner, string property, object value)
+	{
+		owner.GetType().GetProperty(property).SetValue(owner, value);
 	}
 
 	public static void Set(object owner, string field, string text)
@@ -122,6 +136,12 @@ public static class App
 	public static BackupSolution Solution
 	{
 		get { return (BackupSolution)Field(Main, "m_bsBackup"); }
+	}
+
+	/// <summary>Shows a page in the main window, as a click on its item in the left list does.</summary>
+	public static void Open(ComponentForm page)
+	{
+		Call(Main, "LoadFormRight", page);
 	}
 
 	public static object Field(object owner, string name)

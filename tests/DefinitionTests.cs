@@ -30,6 +30,7 @@ public class DefinitionTests
 		App.Run(delegate
 		{
 			frmFileTypes page = frmFileTypes.Singleton;
+			App.Open(page);
 			ListView list = (ListView)App.Field(page, "lvFileTypes");
 			string icon = Path.Combine(App.Folder, "icon.png");
 			new Bitmap(16, 16).Save(icon);
