@@ -58,7 +58,12 @@ public static class App
 			error = s_answerError ?? error;
 		});
 		if (!done.AsyncWaitHandle.WaitOne(60000))
-			throw new TimeoutException("The program is still waiting, probably for a window nobody answered");
+		{
+			string open = "";
+			foreach (Form form in Application.OpenForms)
+				open += " " + form.GetType().Name + (form.GetType().Name == "MessageBoxForm" ? " \"" + Field(form, "msgbox_text") + "\"" : "");
+			throw new TimeoutException("The program is still waiting, with these windows open:" + open);
+		}
 		if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
 	}
 
@@ -85,8 +90,13 @@ public static class App
 			foreach (Form form in Application.OpenForms)
 			{
 				if (form.GetType().Name != s_answers.Peek().Key || !form.Visible) continue;
-				try { s_answers.Dequeue().Value(form); }
-				catch (Exception e) { s_answerError = e; form.DialogResult = DialogResult.Cancel; }
+				Action<Form> answer = s_answers.Dequeue().Value;
+				// Posted, so that an answer opening another window does not hold up the timer.
+				s_ui.BeginInvoke((MethodInvoker)delegate
+				{
+					try { answer(form); }
+					catch (Exception e) { s_answerError = e; form.DialogResult = DialogResult.Cancel; }
+				});
 				return;
 			}
 		};

@@ -63,4 +63,51 @@ public class DefinitionTests
 			Assert.DoesNotContain(Saved().FILE_TYPE.Rows.Cast<BackupXML.FILE_TYPERow>(), r => r.FT_ID == created.ID);
 		});
 	}
+
+	private class Box : belreLio.belreLio
+	{
+		public Box Type(string keys)
+		{
+			foreach (char key in keys)
+			{
+				KeyPressEventArgs press = new KeyPressEventArgs(key);
+				OnKeyPress(press);
+				if (!press.Handled) { Text += key; SelectionStart = Text.Length; }
+			}
+			return this;
+		}
+	}
+
+	[Fact]
+	public void ExtensionBoxTakesTheMaskAndTheNameBoxRefusesFileNameCharacters()
+	{
+		App.Run(delegate
+		{
+			Assert.Equal("*.txt;*.doc", new Box { ExtensionOnly = true }.Type("*.txt;*.doc").Text);
+			App.AnswerMessage(DialogResult.OK);
+			App.AnswerMessage(DialogResult.OK);
+			Assert.Equal("*.a", new Box { ExtensionOnly = true }.Type("a*x.a").Text);
+			App.AnswerMessage(DialogResult.OK);
+			Assert.Equal("ab.c", new Box().Type("a:b.c").Text);
+			Assert.Equal(3, App.Messages.Count);
+			Assert.StartsWith("A File Type name can not contain", App.Messages[2]);
+		});
+	}
+
+	[Fact]
+	public void FileTypeDialogRefusesAnExtensionThatIsNotStarDotExt()
+	{
+		App.Main.ToString();
+		App.Run(delegate
+		{
+			frmFileTypes page = frmFileTypes.Singleton;
+			App.Open(page);
+			App.Answer("frmFileType", delegate (Form dialog) { App.Set(dialog, "tbFileTypeExtension", "*.txt;doc"); dialog.DialogResult = DialogResult.OK; });
+			App.AnswerMessage(DialogResult.OK);
+			App.Answer("frmFileType", delegate (Form dialog) { dialog.DialogResult = DialogResult.Cancel; });
+			App.Click(page, "tobFileTypes_ButtonClick", "btnAddFileType");
+			Assert.Equal("Each extension must be written as *.ext, for example *.txt.", App.Messages.Single());
+			Assert.DoesNotContain(((ListView)App.Field(page, "lvFileTypes")).Items.Cast<FileType>(), f => f.Name == "New File Type");
+		});
+	}
 }

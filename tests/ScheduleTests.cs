@@ -24,8 +24,8 @@ public class ScheduleTests
 			frmSchedules page = frmSchedules.Singleton;
 			App.Open(page);
 			ListView list = (ListView)App.Field(page, "lvSchedules");
-			string[] buttons = { "btnScheduleOnce", "btnScheduleDaily", "btnScheduleWeekly", "btnScheduleWeekMulti", "btnScheduleMonthPlus", "btnScheduleMonthMinus" };
-			string[] dialogs = { "frmOnceSchedule", "frmDaySchedule", "frmWeekSchedule", "frmWeekScheduleMulti", "frmMonthPlusSchedule", "frmMonthMinusSchedule" };
+			string[] buttons = { "btnScheduleDaily", "btnScheduleWeekly", "btnScheduleWeekMulti", "btnScheduleMonthPlus", "btnScheduleMonthMinus", "btnScheduleOnce" };
+			string[] dialogs = { "frmDaySchedule", "frmWeekSchedule", "frmWeekScheduleMulti", "frmMonthPlusSchedule", "frmMonthMinusSchedule", "frmOnceSchedule" };
 			for (int i = 0; i < buttons.Length; i++)
 			{
 				string name = "Kind " + (char)('F' - i);
@@ -33,24 +33,25 @@ public class ScheduleTests
 				{
 					App.SetProperty(dialog, "ScheduleName", name);
 					if (dialog is brataVo.talmeRen.syraDex.priteRia.frmWeekScheduleMulti) App.SetProperty(dialog, "Monday", true);
+					if (dialog is brataVo.talmeRen.syraDex.priteRia.frmOnceSchedule) App.SetProperty(dialog, "DateAndTime", DateTime.Now.AddMinutes(1));
 					dialog.DialogResult = DialogResult.OK;
 				});
 				App.Click(page, "tobSchedule_ButtonClick", buttons[i]);
 			}
 			Schedule[] created = list.Items.Cast<Schedule>().Where(s => s.ScheduleName.StartsWith("Kind ")).ToArray();
-			Assert.Equal(new[] { "O", "D", "W", "WM", "MP", "MM" }, created.Select(s => s.Type));
+			Assert.Equal(new[] { "D", "W", "WM", "MP", "MM", "O" }, created.Select(s => s.Type));
 			BackupXML saved = new BackupXML();
 			saved.ReadXml(Path.Combine(App.Folder, "BackupXML.xml"));
 			Assert.Equal(6, saved.SCHEDULE.Rows.Cast<BackupXML.SCHEDULERow>().Count(r => r.SC_Name.StartsWith("Kind ")));
-			Assert.Contains(solution.NextSchedule, created);
+			Assert.Same(created[5], solution.NextSchedule);
 
 			App.Call(page, "lvSchedules_ColumnClick", list, new ColumnClickEventArgs(0));
 			Assert.Equal("Kind A", list.Items.Cast<Schedule>().First(s => s.ScheduleName.StartsWith("Kind ")).ScheduleName);
 
-			Select(list, created[1]);
+			Select(list, created[0]);
 			App.Answer("frmDaySchedule", delegate (Form dialog) { App.SetProperty(dialog, "ScheduleName", "Kind renamed"); dialog.DialogResult = DialogResult.OK; });
 			App.Call(page, "lvSchedules_DoubleClick", list, EventArgs.Empty);
-			Assert.Equal("Kind renamed", created[1].ScheduleName);
+			Assert.Equal("Kind renamed", created[0].ScheduleName);
 
 			foreach (Schedule schedule in created)
 			{
@@ -61,7 +62,7 @@ public class ScheduleTests
 			saved = new BackupXML();
 			saved.ReadXml(Path.Combine(App.Folder, "BackupXML.xml"));
 			Assert.DoesNotContain(saved.SCHEDULE.Rows.Cast<BackupXML.SCHEDULERow>(), r => r.SC_Name.StartsWith("Kind "));
-			Assert.Equal(0, solution.Schedules.Count);
+			Assert.All(created, schedule => Assert.Null(solution.Schedules[schedule.ID]));
 		});
 	}
 

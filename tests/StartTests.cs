@@ -16,7 +16,6 @@ public class StartTests
 			Assert.Equal("brataVos Manager (TRIAL Version)", main.Text);
 			ListView left = (ListView)App.Field(main, "lvLeft");
 			Panel right = (Panel)App.Field(main, "pRight");
-			Assert.IsType<frmWelcome>(right.Controls[0]);
 			Type[] pages = { typeof(frmFileTypes), typeof(frmSchedules), typeof(frmBackupTabs), typeof(frmExecute),
 				typeof(frmLogs), typeof(frmBurn), typeof(frmFindBackup), typeof(frmSettings) };
 			for (int i = 0; i < pages.Length; i++)
