@@ -597,7 +597,7 @@ namespace brataVo.talmeRen
     public void SetNormalIcon()
     {
       m_niBackupTray.Icon = ilIcons[0];
-      m_bsBackup.Logs.SetValues();
+      m_bsBackup.LoadLogs();
     }
 
     private void m_tTimer_Tick(object sender, System.EventArgs e)
@@ -637,8 +637,8 @@ namespace brataVo.talmeRen
     public void ResetTimer()
     {
       int iMilliseconds = 0;
-      // A result of 0 is asked for again. Only a positive result arms the timer, so a negative one
-      // leaves scheduling stopped until the next ResetTimer call.
+      // A result of 0 is asked for again. Only a positive result arms the timer; a negative one
+      // stops it until the next ResetTimer call.
       while (iMilliseconds == 0)
         iMilliseconds = m_bsBackup.Schedules.GetNextTimeInMilli(DateTime.Now);
 
@@ -648,6 +648,8 @@ namespace brataVo.talmeRen
         m_sNextSchedule = m_bsBackup.NextSchedule;
         m_tTimer.Start();
       }
+      else
+        m_tTimer.Stop();
     }
 
 #endregion

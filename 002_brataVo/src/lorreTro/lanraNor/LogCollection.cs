@@ -51,7 +51,7 @@ namespace brataVo.lorreTro.lanraNor
 				{
 					try
 					{
-						int iDot = sFile.LastIndexOf("\\") + 1;
+						int iDot = sFile.LastIndexOf(Path.DirectorySeparatorChar) + 1;
 						int iEnd = sFile.LastIndexOf(".");
 
 						string sFull = sFile.Substring(iDot, iEnd - iDot);
@@ -77,7 +77,7 @@ namespace brataVo.lorreTro.lanraNor
 				{
 					try
 					{
-						int iDot = sFile.LastIndexOf("\\") + 1;
+						int iDot = sFile.LastIndexOf(Path.DirectorySeparatorChar) + 1;
 						int iEnd = sFile.LastIndexOf(".");
 
 						string sFull = sFile.Substring(iDot, iEnd - iDot);

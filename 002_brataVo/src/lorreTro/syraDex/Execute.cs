@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using brataVo.talmeRen.lanraNor;
@@ -144,8 +145,8 @@ namespace brataVo.lorreTro.syraDex
 				DateTime dNow													= DateTime.Now;
 				string sTimeExtension											= GetTimeExtension(dNow);
 
-				m_bsBackup.LogFile												= string.Format(@"{0}\BkpLog{1}.txt", m_bsBackup.LogsFolder, sTimeExtension);
-				m_bsBackup.ErrorFile											= string.Format(@"{0}\ErrLog{1}.txt", m_bsBackup.LogsFolder, sTimeExtension);
+				m_bsBackup.LogFile												= Path.Combine(m_bsBackup.LogsFolder, string.Format("BkpLog{0}.txt", sTimeExtension));
+				m_bsBackup.ErrorFile											= Path.Combine(m_bsBackup.LogsFolder, string.Format("ErrLog{0}.txt", sTimeExtension));
 				if(m_bsBackup.Backups.Count										!= 0)
 				{
 					m_dBigProgress												= 0;

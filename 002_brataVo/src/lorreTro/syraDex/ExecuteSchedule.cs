@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Collections;
 using System.Threading;
 using brataVo.talmeRen;
@@ -76,8 +77,8 @@ namespace brataVo.lorreTro.syraDex
 				DateTime dtNow													= DateTime.Now;
 				string sTimeExtension											= GetTimeExtension(dtNow);
 
-				m_bsBackup.LogFile												= string.Format(@"{0}\BkpLog{1}.txt", m_bsBackup.LogsFolder, sTimeExtension);
-				m_bsBackup.ErrorFile											= string.Format(@"{0}\ErrLog{1}.txt", m_bsBackup.LogsFolder, sTimeExtension);
+				m_bsBackup.LogFile												= Path.Combine(m_bsBackup.LogsFolder, string.Format("BkpLog{0}.txt", sTimeExtension));
+				m_bsBackup.ErrorFile											= Path.Combine(m_bsBackup.LogsFolder, string.Format("ErrLog{0}.txt", sTimeExtension));
 				if(alBackupsInSchedule.Count									!= 0)
 				{
 					m_dBigProgress												= 0;

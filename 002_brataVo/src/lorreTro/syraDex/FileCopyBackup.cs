@@ -179,7 +179,7 @@ namespace brataVo.lorreTro.syraDex
             if (IncludeSubfoder)
             {
                 foreach (DirectoryInfo dirInfo in directoryInfo)
-                    Copy(dirInfo, new DirectoryInfo(DestinationDirectory.FullName + "\\" + dirInfo.Name), 
+                    Copy(dirInfo, new DirectoryInfo(Path.Combine(DestinationDirectory.FullName, dirInfo.Name)), 
                                     SourceDirectoryFilter, SourceFileFilter, Overwrite);
             }
 
@@ -193,7 +193,7 @@ namespace brataVo.lorreTro.syraDex
 				m_alCopiedBackups.Add( new string[]{ffile.FullName, DestinationDirectory.FullName} );
 				
 				//Actual copy
-				ffile.CopyTo(DestinationDirectory.FullName + "\\" + ffile.Name, Overwrite);
+				ffile.CopyTo(Path.Combine(DestinationDirectory.FullName, ffile.Name), Overwrite);
 
                 //Update progress indicators
                 if (ByteTransfer != null)

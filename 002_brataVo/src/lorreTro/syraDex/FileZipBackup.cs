@@ -159,15 +159,15 @@ namespace brataVo.lorreTro.syraDex
 
         private bool IsArchive(string sFileFullPath)
         {
-            return ((File.GetAttributes(sFileFullPath) & FileAttributes.Archive) == FileAttributes.Archive);
+            return ((ArchiveAttribute.ArchiveFile.GetAttributes(sFileFullPath) & FileAttributes.Archive) == FileAttributes.Archive);
         }
 
         private void SetArchiveFlag(string pFileFullPath, bool bArchive)
         {
             if (bArchive)
-				File.SetAttributes(pFileFullPath, File.GetAttributes(pFileFullPath) | FileAttributes.Archive);
+				ArchiveAttribute.ArchiveFile.SetAttributes(pFileFullPath, ArchiveAttribute.ArchiveFile.GetAttributes(pFileFullPath) | FileAttributes.Archive);
 			else
-				File.SetAttributes(pFileFullPath, File.GetAttributes(pFileFullPath) & ~FileAttributes.Archive);
+				ArchiveAttribute.ArchiveFile.SetAttributes(pFileFullPath, ArchiveAttribute.ArchiveFile.GetAttributes(pFileFullPath) & ~FileAttributes.Archive);
 		}
 		#endregion
 

@@ -135,7 +135,7 @@ namespace brataVo.lorreTro.syraDex
 					this.ByteTransfer(iBytesToRead, liBytesWritted);
 
 				if (this.UpdateProgress != null)
-					this.UpdateProgress((double)iBytesToRead/(double)by.Length);
+					this.UpdateProgress((double)(i + iBytesToRead)/(double)by.Length);
 			}
 			
 			fs.Close();

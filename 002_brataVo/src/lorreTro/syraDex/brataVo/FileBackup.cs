@@ -327,11 +327,11 @@ namespace brataVo.lorreTro.syraDex.brataVo
             // Source does not exist.
             long	lSourceSize = GetSourceSize(Source);
 
-            String sDest = Destination + "\\" + sTimeExt + "\\" + Name;
+            String sDest = Path.Combine(Destination, sTimeExt, Name);
 
             // The temporary log name uses the same time extension as the destination folder, so
             // each run writes its own file in LogsFolder.
-            string sLogFile = string.Format("{0}\\logDIR{1}.txt", m_bsBackup.LogsFolder, sTimeExt);
+            string sLogFile = Path.Combine(m_bsBackup.LogsFolder, string.Format("logDIR{0}.txt", sTimeExt));
 
             #region CheckDestinationPath
 
@@ -389,14 +389,14 @@ namespace brataVo.lorreTro.syraDex.brataVo
                             // the extensions of the chosen FileType are backed up.
                             if (BackupFileType == null)
                                 fzbfFileZipBackup.Execute(
-                                    sDest + "\\",
+                                    sDest + Path.DirectorySeparatorChar,
                                     sFullZipFile,
                                     Source,
                                     new string[1]{"*.*"},
                                     Incremental);
                             else
                                 fzbfFileZipBackup.Execute(
-                                    sDest + "\\", 
+                                    sDest + Path.DirectorySeparatorChar, 
                                     sFullZipFile, 
                                     Source, 
                                     BackupFileType.ExtensionsArray, 

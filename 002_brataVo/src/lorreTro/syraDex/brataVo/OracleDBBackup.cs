@@ -139,6 +139,7 @@ namespace brataVo.lorreTro.syraDex.brataVo
 			bDetails=m_bsBackup.Settings.OracleDetails;
 			bSummary=m_bsBackup.Settings.OracleSummary;
 			bLog=m_bsBackup.Settings.Log;
+			bErrorLogCreated=false;
 
 			if(UpdateProgress!=null)
 				UpdateProgress(0);
@@ -151,7 +152,7 @@ namespace brataVo.lorreTro.syraDex.brataVo
 
 			// The temp log name carries the run's time extension, so each run writes its own file;
 			// it is removed again at the end of Execute.
-			sTempLog = string.Format("{0}\\logORC{1}.txt",m_bsBackup.LogsFolder,sTimeExtension);
+			sTempLog = Path.Combine(m_bsBackup.LogsFolder, string.Format("logORC{0}.txt",sTimeExtension));
 
 
 			string sBackupFolder, sDumpFile,sToExport,sToExportZip, sParameters;
@@ -160,7 +161,7 @@ namespace brataVo.lorreTro.syraDex.brataVo
 			{
 				// Dumps go to Destination\<time extension>\<Name>; CreateDirectory also builds the
 				// missing time-stamped parent.
-				sBackupFolder=Destination+"\\"+sTimeExtension+"\\"+Name;
+				sBackupFolder=Path.Combine(Destination,sTimeExtension,Name);
 			
 				Directory.CreateDirectory(sBackupFolder);
 
@@ -229,7 +230,7 @@ namespace brataVo.lorreTro.syraDex.brataVo
 						else
 							TempLog (sTempLog,pdtTimeNow,iExitCode);
 					}
-					sTargetFile=sBackupFolder+"\\"+sDumpFile;
+					sTargetFile=Path.Combine(sBackupFolder,sDumpFile);
 
 					// Sizes stay -1 when no handler is attached or no dump exists, and are then
 					// never reported.
@@ -247,14 +248,14 @@ namespace brataVo.lorreTro.syraDex.brataVo
 					if(File.Exists(sTargetFile) && Zip)
 					{
 						Zip zip = new Zip();
-						string sTargetFolder = sBackupFolder+"\\";
+						string sTargetFolder = sBackupFolder+Path.DirectorySeparatorChar;
 						string sTargetZip = sToExportZip;
 						zip.CreateZipFile(sTargetFolder,sTargetZip);
-						zip.AddFile(sBackupFolder+"\\"+sDumpFile, sToExport);
+						zip.AddFile(Path.Combine(sBackupFolder,sDumpFile), sToExport);
 						zip.Finish();
 						// The raw dump is removed once zipped, so only the .zip stays in the
 						// backup folder.
-						File.Delete(sBackupFolder+"\\"+sDumpFile);
+						File.Delete(Path.Combine(sBackupFolder,sDumpFile));
 
 						if(ByteTransfer!=null)
 						{
@@ -294,8 +295,6 @@ namespace brataVo.lorreTro.syraDex.brataVo
 			// error file if needed, and only then deleted.
 			CreateLogFile(sTempLog);
 
-			// This field is never reset, so after one failed run every later run on this instance
-			// is also copied to the error file.
 			if(bErrorLogCreated)
 			{
 				CreateErrorFile(sTempLog);

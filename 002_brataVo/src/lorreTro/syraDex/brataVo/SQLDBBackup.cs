@@ -150,6 +150,7 @@ namespace brataVo.lorreTro.syraDex.brataVo
 			bDetails=m_bsBackup.Settings.SQLDetails;
 			bSummary=m_bsBackup.Settings.SQLSummary;
 			bLog=m_bsBackup.Settings.Log;
+			bErrorLogCreated=false;
 
 			if(UpdateProgress!=null)
 				UpdateProgress(0);
@@ -160,12 +161,12 @@ namespace brataVo.lorreTro.syraDex.brataVo
 
 			string sTempLog;
 
-			sTempLog = string.Format("{0}\\logSQL{1}.txt",m_bsBackup.LogsFolder,sTimeExtension);
+			sTempLog = Path.Combine(m_bsBackup.LogsFolder, string.Format("logSQL{0}.txt",sTimeExtension));
 			
 			string sBackupFolder, sParameters;
 			if(Directory.Exists(Destination))
 			{
-				sBackupFolder=Destination+"\\"+sTimeExtension+"\\"+Name;
+				sBackupFolder=Path.Combine(Destination,sTimeExtension,Name);
 			
 				Directory.CreateDirectory(sBackupFolder);
 
@@ -215,10 +216,10 @@ namespace brataVo.lorreTro.syraDex.brataVo
 					}
 					catch(Exception esException)
 					{
-						// Unlike the Oracle job, a failed start does not set bErrorLogCreated, so
-						// this message goes only to the regular log.
+						// As in the Oracle job, a failed start goes to the error log too.
 						ErrorTempLog(sTempLog,pdtTimeNow,esException.Message);
 						bErrorInProcess=true;
+						bErrorLogCreated = true;
 					}
 
 					if(!bErrorInProcess)
@@ -249,7 +250,7 @@ namespace brataVo.lorreTro.syraDex.brataVo
 					{
 
 						Zip zipFilesToArchive = new Zip();
-						string sTargetFolder = sBackupFolder+"\\";
+						string sTargetFolder = sBackupFolder+Path.DirectorySeparatorChar;
 						// The archive is named after the backup, so a second run in the same
 						// folder would target the same zip name.
 						string sTargetArchiveName = Name +".zip";
