@@ -16,7 +16,7 @@ static class StandIn
 		switch (name)
 		{
 			case "sqlmaint": return SqlMaint(args);
-			case "exp": return Export(line);
+			case "exp": return Export(args);
 			default:
 				File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name + ".log"), line + Environment.NewLine);
 				Console.WriteLine(name + " " + line);
@@ -40,6 +40,13 @@ static class StandIn
 		return 0;
 	}
 
+	static string Value(string[] args, string name)
+	{
+		foreach (string arg in args)
+			if (arg.StartsWith(name)) return arg.Substring(name.Length).Trim('\'');
+		return "";
+	}
+
 	static string Option(string[] args, string option)
 	{
 		int i = Array.IndexOf(args, option);
@@ -47,12 +54,11 @@ static class StandIn
 	}
 
 	/// <summary>EXP userid=user/pass@db file='dump' LOG='log', the dump relative to the working folder.</summary>
-	static int Export(string line)
+	static int Export(string[] args)
 	{
-		Match userid = Regex.Match(line, @"userid=([^/\s]*)/(\S*?)@(\S*)");
-		string dump = Regex.Match(line, @"file='([^']*)'").Groups[1].Value;
-		string log = Regex.Match(line, @"LOG='([^']*)'").Groups[1].Value;
-		string user = userid.Groups[1].Value, database = userid.Groups[3].Value;
+		string userid = Value(args, "userid="), dump = Value(args, "file="), log = Value(args, "LOG=");
+		Match login = Regex.Match(userid, @"^([^/]*)/[^@]*@(.*)$");
+		string user = login.Groups[1].Value, database = login.Groups[2].Value;
 		string output;
 		int exitCode = 0;
 		if (user.Length == 0 || database.Length == 0)

@@ -1,0 +1,149 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using brataVo.lorreTro;
+using brataVo.lorreTro.syraDex;
+using brataVo.talmeRen.lanraNor;
+using ICSharpCode.SharpZipLib.Zip;
+using Xunit;
+
+public class RunTests
+{
+	/// <summary>Creates a backup from the Backups page through its dialog, as a user does.</summary>
+	internal static Backup NewBackup(string button, string dialogName, Action<Form> fill)
+	{
+		App.Open(frmBackupTabs.Singleton);
+		App.Answer(dialogName, delegate (Form dialog) { fill(dialog); dialog.DialogResult = DialogResult.OK; });
+		App.Click(frmBackups.Singleton, "tobBackups_ButtonClick", button);
+		return App.Solution.Backups[App.Solution.Backups.Count - 1];
+	}
+
+	internal static Backup NewFileBackup(string name, string source, string destination, bool zip, bool incremental)
+	{
+		return NewBackup("btnNewFolderBackup", "frmFileBackup", delegate (Form dialog)
+		{
+			App.SetProperty(dialog, "Name", name);
+			App.SetProperty(dialog, "Source", source);
+			App.SetProperty(dialog, "Destination", destination);
+			App.SetProperty(dialog, "Zip", zip);
+			App.SetProperty(dialog, "Incremental", incremental);
+			App.SetProperty(dialog, "IncludeSubfolder", true);
+		});
+	}
+
+	/// <summary>Runs the given backups from the Execute page and waits until the run has ended.</summary>
+	internal static void Execute(params Backup[] backups)
+	{
+		App.Solution.Settings.ShowInfoMessageBoxes = false;
+		Thread.Sleep(1100);
+		App.Open(frmExecute.Singleton);
+		foreach (Backup backup in App.Solution.Backups) backup.ExecuteItem.Checked = backups.Contains(backup);
+		Button execute = (Button)App.Field(frmExecute.Singleton, "btnExecute");
+		App.Call(frmExecute.Singleton, "btnExecute_Click", execute, EventArgs.Empty);
+		WaitFor(() => execute.Enabled);
+	}
+
+	internal static void WaitFor(Func<bool> done)
+	{
+		DateTime end = DateTime.Now.AddSeconds(30);
+		while (!done() && DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(20); }
+		Assert.True(done(), "timed out");
+	}
+
+	internal static string RunFolder(Backup backup)
+	{
+		return Directory.GetDirectories(backup.Destination).OrderBy(d => d).Last(d => Directory.Exists(Path.Combine(d, backup.Name)));
+	}
+
+	private static string[] ZipEntries(string folder)
+	{
+		using (ZipFile zip = new ZipFile(Directory.GetFiles(folder, "*.zip").Single()))
+			return zip.Cast<ZipEntry>().Where(e => e.IsFile).Select(e => e.Name).OrderBy(n => n).ToArray();
+	}
+
+	[Fact]
+	public void FileBackupsCopyAndZipOnlyWhatChangedAndLeaveARunLog()
+	{
+		App.Run(delegate
+		{
+			string source = Path.Combine(App.Folder, "run-source");
+			Directory.CreateDirectory(Path.Combine(source, "sub"));
+			File.WriteAllText(Path.Combine(source, "a.txt"), "a");
+			File.WriteAllText(Path.Combine(source, "sub", "b.txt"), "b");
+			string destination = Directory.CreateDirectory(Path.Combine(App.Folder, "run-destination")).FullName;
+			Backup copy = NewFileBackup("Copy", source, destination, false, false);
+			Backup zip = NewFileBackup("Zipped", source, destination, true, true);
+
+			Execute(copy, zip);
+			string run = Path.Combine(RunFolder(copy), "Copy");
+			Assert.Equal("b", File.ReadAllText(Path.Combine(run, "sub", "b.txt")));
+			Assert.Equal(new[] { "a.txt", "sub/b.txt" }, ZipEntries(Path.Combine(RunFolder(zip), "Zipped")));
+			string[] logs = Directory.GetFiles(App.Solution.LogsFolder, "BkpLog*.txt");
+			Assert.Contains(logs, log => File.ReadAllText(log).Contains("Copy"));
+
+			File.WriteAllText(Path.Combine(source, "a.txt"), "changed");
+			Execute(zip);
+			Assert.Equal(new[] { "a.txt" }, ZipEntries(Path.Combine(RunFolder(zip), "Zipped")));
+		});
+	}
+
+	[Fact]
+	public void DatabaseBackupsRunTheirToolsAndAFailedRunIsMailed()
+	{
+		string tools = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "stubs");
+		Process smtp = Process.Start(new ProcessStartInfo("python3", "-u -m smtpd -n -c DebuggingServer 127.0.0.1:25")
+			{ UseShellExecute = false, RedirectStandardOutput = true });
+		try
+		{
+			WaitFor(delegate
+			{
+				try { new System.Net.Sockets.TcpClient("127.0.0.1", 25).Close(); return true; }
+				catch (System.Net.Sockets.SocketException) { return false; }
+			});
+			App.Run(delegate
+			{
+				App.Solution.Settings.SMTP = "127.0.0.1";
+				App.Solution.Settings.DefaultMail = "admin@example.com";
+				App.Solution.Settings.UpdateValues();
+				string destination = Directory.CreateDirectory(Path.Combine(App.Folder, "db-destination")).FullName;
+				Action<Form, string, string> fill = delegate (Form dialog, string name, string tool)
+				{
+					App.SetProperty(dialog, "Name", name);
+					App.SetProperty(dialog, "Destination", destination);
+					App.SetProperty(dialog, "Database", "sales");
+					App.SetProperty(dialog, "Username", "admin");
+					App.SetProperty(dialog, "Password", "secret");
+					App.SetProperty(dialog, "BackupTool", tool);
+				};
+				Backup sql = NewBackup("btnNewSqlBackup", "frmSQLDBBackup", d => fill(d, "SalesSql", Path.Combine(tools, "sqlmaint.exe")));
+				Backup oracle = NewBackup("btnNewOracleBackup", "frmOracleDBBackup", d => fill(d, "SalesOracle", Path.Combine(tools, "EXP.exe")));
+				string removed = Path.Combine(App.Folder, "sqlmaint.exe");
+				File.Copy(Path.Combine(tools, "sqlmaint.exe"), removed, true);
+				Backup broken = NewBackup("btnNewSqlBackup", "frmSQLDBBackup", d => fill(d, "Broken", removed));
+				File.Delete(removed);
+
+				Execute(sql, oracle, broken);
+				Assert.Single(Directory.GetFiles(Path.Combine(RunFolder(sql), "SalesSql"), "sales_db_*.bak"));
+				Assert.Single(Directory.GetFiles(Path.Combine(RunFolder(oracle), "SalesOracle"), "admin_*.dmp"));
+				string error = Directory.GetFiles(App.Solution.LogsFolder, "ErrLog*.txt").OrderBy(f => f).Last();
+				Assert.Contains("Could not find apropriate maintenance tool", File.ReadAllText(error));
+
+				File.Copy(Path.Combine(tools, "sqlmaint.exe"), removed);
+				int errorLogs = Directory.GetFiles(App.Solution.LogsFolder, "ErrLog*.txt").Length;
+				Execute(broken);
+				Assert.Equal(errorLogs, Directory.GetFiles(App.Solution.LogsFolder, "ErrLog*.txt").Length);
+			});
+		}
+		finally
+		{
+			Thread.Sleep(500);
+			if (!smtp.HasExited) smtp.Kill();
+		}
+		string mail = smtp.StandardOutput.ReadToEnd();
+		Assert.True(mail.Contains("admin@example.com"), "mail: " + mail);
+		Assert.Contains("ErrLog", mail);
+	}
+}
