@@ -146,4 +146,65 @@ public class RunTests
 		Assert.True(mail.Contains("admin@example.com"), "mail: " + mail);
 		Assert.Contains("ErrLog", mail);
 	}
+
+	[Fact]
+	public void ADueScheduleRunsItsBackupsInTheBackground()
+	{
+		App.Run(delegate
+		{
+			string source = Directory.CreateDirectory(Path.Combine(App.Folder, "timed-source")).FullName;
+			File.WriteAllText(Path.Combine(source, "a.txt"), "a");
+			string destination = Directory.CreateDirectory(Path.Combine(App.Folder, "timed-destination")).FullName;
+			App.Open(frmSchedules.Singleton);
+			App.Answer("frmOnceSchedule", delegate (Form dialog)
+			{
+				App.SetProperty(dialog, "ScheduleName", "Soon");
+				App.SetProperty(dialog, "DateAndTime", DateTime.Now.AddSeconds(4));
+				dialog.DialogResult = DialogResult.OK;
+			});
+			App.Click(frmSchedules.Singleton, "tobSchedule_ButtonClick", "btnScheduleOnce");
+			Schedule soon = App.Solution.NextSchedule;
+			Assert.Equal("Soon", soon.ScheduleName);
+			Backup timed = NewBackup("btnNewFolderBackup", "frmFileBackup", delegate (Form dialog)
+			{
+				App.SetProperty(dialog, "Name", "Timed");
+				App.SetProperty(dialog, "Source", source);
+				App.SetProperty(dialog, "Destination", destination);
+				App.SetProperty(dialog, "BackupScheduleID", soon.ID);
+			});
+			WaitFor(() => Directory.GetFiles(App.Solution.LogsFolder, "BkpLog*.txt").Any(f => File.ReadAllText(f).Contains("Timed")));
+			Assert.Equal("a", File.ReadAllText(Path.Combine(RunFolder(timed), "Timed", "a.txt")));
+			WaitFor(() => !brataVo.talmeRen.frmExecuteSchedule.Singleton.Visible);
+			WaitFor(() => frmLogs.Singleton.lvLogs.Items.Cast<Log>().Any(log => File.ReadAllText(log.Path).Contains("Timed")));
+		});
+	}
+
+	[Fact]
+	public void LogsPageListsNewestFirstOpensDeletesAndClears()
+	{
+		App.Run(delegate
+		{
+			Directory.CreateDirectory(App.Solution.LogsFolder);
+			File.WriteAllText(Path.Combine(App.Solution.LogsFolder, "BkpLog20240101100000.txt"), "older run");
+			File.WriteAllText(Path.Combine(App.Solution.LogsFolder, "ErrLog20240102100000.txt"), "newer error");
+			App.Solution.LoadLogs();
+			frmLogs page = frmLogs.Singleton;
+			App.Open(page);
+			Log[] logs = page.lvLogs.Items.Cast<Log>().ToArray();
+			Assert.True(logs.Select(l => l.SubItems[1].Text).SequenceEqual(logs.Select(l => l.SubItems[1].Text).OrderByDescending(t => t)));
+			Log error = logs.Single(l => l.Path.EndsWith("ErrLog20240102100000.txt"));
+
+			foreach (ListViewItem item in page.lvLogs.Items) item.Selected = item == error;
+			App.Answer("frmError", delegate (Form dialog) { dialog.DialogResult = DialogResult.OK; });
+			App.Call(page, "lvLogs_DoubleClick", page.lvLogs, EventArgs.Empty);
+
+			App.AnswerMessage(DialogResult.Yes);
+			App.Click(page, "tobLogs_ButtonClick", "btnLogDelete");
+			Assert.False(File.Exists(error.Path));
+			App.AnswerMessage(DialogResult.Yes);
+			App.Click(page, "tobLogs_ButtonClick", "btnLogsClear");
+			Assert.Empty(Directory.GetFiles(App.Solution.LogsFolder));
+			Assert.Empty(page.lvLogs.Items);
+		});
+	}
 }

@@ -100,7 +100,7 @@ namespace brataVo.lorreTro.syraDex
 				BackupDetailProgress											= 1.0;
 				// The form is hidden and the icon reset only on success; after an exception they
 				// stay as they were.
-				m_fForm.Hide();
+				m_fForm.Invoke(new MethodInvoker(m_fForm.Hide));
 				frmBackupManage.Singleton.SetNormalIcon();
 			}
 			catch(Exception e)
