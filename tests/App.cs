@@ -50,7 +50,7 @@ public static class App
 		IAsyncResult done = s_ui.BeginInvoke((MethodInvoker)delegate
 		{
 			Environment.CurrentDirectory = Folder;
-			Environment.SetEnvironmentVariable("XPBURN_DRIVES", Path.Combine(Folder, "drive"));
+			Environment.SetEnvironmentVariable("XPBURN_DRIVES", Path.Combine(Folder, "drive") + Path.PathSeparator + Path.Combine(Folder, "drive2"));
 			s_answers.Clear();
 			Messages.Clear();
 			s_answerError = null;
@@ -70,6 +70,7 @@ public static class App
 	private static readonly Queue<KeyValuePair<string, Action<Form>>> s_answers = new Queue<KeyValuePair<string, Action<Form>>>();
 	private static System.Windows.Forms.Timer s_timer;
 	private static Exception s_answerError;
+	private static Form s_seen;
 
 	/// <summary>The texts of the message boxes answered during this Run.</summary>
 	public static readonly List<string> Messages = new List<string>();
@@ -90,6 +91,9 @@ public static class App
 			foreach (Form form in Application.OpenForms)
 			{
 				if (form.GetType().Name != s_answers.Peek().Key || !form.Visible) continue;
+				// Mono shows a window before its Load has run: answer on the next tick.
+				if (s_seen != form) { s_seen = form; return; }
+				s_seen = null;
 				Action<Form> answer = s_answers.Dequeue().Value;
 				// Posted, so that an answer opening another window does not hold up the timer.
 				s_ui.BeginInvoke((MethodInvoker)delegate

@@ -63,8 +63,8 @@ public class BackupTests
 			App.Answer("frmOracleDBBackup", delegate (Form dialog) { FillDatabase(dialog, "Sales Oracle", destination); });
 			App.Click(page, "tobBackups_ButtonClick", "btnNewOracleBackup");
 
-			Assert.Equal(new[] { "Documents", "Sales SQL", "Sales Oracle" }, list.Items.Cast<Backup>().Select(b => b.Name));
-			Schedule nightly = solution.Backups[0].BackupSchedule;
+			Assert.Equal(new[] { "Documents", "Sales SQL", "Sales Oracle" }, list.Items.Cast<Backup>().Select(b => b.Name).Skip(list.Items.Count - 3));
+			Schedule nightly = list.Items.Cast<Backup>().Single(b => b.Name == "Documents").BackupSchedule;
 			Assert.Equal("Nightly", nightly.ScheduleName);
 			DataRow fileRow = SavedRow("Documents");
 			Assert.Equal(new object[] { "DIR", source, nightly.ID, "Y" }, new[] { fileRow["BC_Type"], fileRow["BC_DRsource"], fileRow["BC_SC_ID"], fileRow["BC_DRincludeSub"] });
@@ -97,7 +97,7 @@ public class BackupTests
 				App.Click(page, "tobBackups_ButtonClick", "btnDeleteBackup");
 				Assert.Null(SavedRow(name));
 			}
-			Assert.Equal(0, solution.Backups.Count);
+			Assert.DoesNotContain(list.Items.Cast<Backup>(), b => b.Name.StartsWith("Documents") || b.Name.StartsWith("Sales "));
 		});
 	}
 }

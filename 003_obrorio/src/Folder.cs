@@ -495,7 +495,8 @@ namespace obrorio
 				}
 				else
 				{
-                    Folder_SubFolder_FileName = GetSubFolderAndFileName(FileFullName, psRootFolderName);
+                    // The catalogue keeps Windows separators whatever the machine's own are.
+                    Folder_SubFolder_FileName = GetSubFolderAndFileName(FileFullName.Replace(Path.DirectorySeparatorChar, '\\'), psRootFolderName);
 					
 					if(Folder_SubFolder_FileName!=null && Folder_SubFolder_FileName.Length!=0)
 					{

@@ -175,18 +175,17 @@ namespace brataVo.lorreTro.syraDex
 		/// </summary>
 		private bool IsArchive(string sFileFullPath)
 		{
-			return (File.GetAttributes(sFileFullPath) & FileAttributes.Archive) != 0;
+			return (ArchiveAttribute.ArchiveFile.GetAttributes(sFileFullPath) & FileAttributes.Archive) != 0;
 		}
 		/// <summary>
-		/// Clearing uses XOR, which toggles the bit; calling it with false on a file whose Archive
-		/// bit is already clear sets the bit again.
+		/// Sets or clears the Archive bit.
 		/// </summary>
 		public void SetArchiveFlag(string pFileFullPath, bool bArchive)
 		{
 			if (bArchive)
-				File.SetAttributes(pFileFullPath, File.GetAttributes(pFileFullPath) | FileAttributes.Archive);
+				ArchiveAttribute.ArchiveFile.SetAttributes(pFileFullPath, ArchiveAttribute.ArchiveFile.GetAttributes(pFileFullPath) | FileAttributes.Archive);
 			else
-				File.SetAttributes(pFileFullPath, File.GetAttributes(pFileFullPath) ^ FileAttributes.Archive);
+				ArchiveAttribute.ArchiveFile.SetAttributes(pFileFullPath, ArchiveAttribute.ArchiveFile.GetAttributes(pFileFullPath) & ~FileAttributes.Archive);
 		}
 		/// <summary>
 		/// A folder needs burning if any file anywhere beneath it still has the Archive attribute;
@@ -316,7 +315,7 @@ namespace brataVo.lorreTro.syraDex
 			m_fRoot																				= new obrorio.Folder();
 			// About 1,000,000 bytes of the medium are kept free as a margin; with 700,000,000
 			// free, 699,000,000 is the budget passed to folder selection.
-			AddFoldersForBurning(m_fRoot, sDestination + "\\", (mediumFreeSpace															- 1000000));
+			AddFoldersForBurning(m_fRoot, sDestination + Path.DirectorySeparatorChar, (mediumFreeSpace															- 1000000));
 			m_fRoot.ParentDestination																	= m_fForm.GetRecorderDrive();
 			m_fForm.BurnProgressVisible																	= true;
 			m_fForm.BurningEnabled																		= false;
@@ -324,6 +323,7 @@ namespace brataVo.lorreTro.syraDex
 			// If no folder fitted, no burn starts and burning stays disabled on the form.
 			if(m_fRoot.Folders.Count																		> 0)
 			{
+				m_ulR.RecorderNum																		= iRecorderIndex;
 				m_ulR.Burn(m_fRoot, "JALSATIA_BACKUP");
 			}
 			
@@ -339,15 +339,15 @@ namespace brataVo.lorreTro.syraDex
 		{
 			// Get mark for CD part
 			string VolMark																				= "";
-			if(!(new FileInfo("CDInfo\\CdsNames")).Exists)
+			if(!(new FileInfo(Path.Combine("CDInfo", "CdsNames"))).Exists)
 			{
 				Directory.CreateDirectory("CDInfo");
-				FileStream fstrCreate																	= new FileStream("CDInfo\\CdsNames", FileMode.CreateNew, FileAccess.ReadWrite);
+				FileStream fstrCreate																	= new FileStream(Path.Combine("CDInfo", "CdsNames"), FileMode.CreateNew, FileAccess.ReadWrite);
 				fstrCreate.Close();
 				VolMark																					= "1";
 			}
 
-			FileStream fs																				= new FileStream("CDInfo\\CdsNames", FileMode.OpenOrCreate, FileAccess.ReadWrite);
+			FileStream fs																				= new FileStream(Path.Combine("CDInfo", "CdsNames"), FileMode.OpenOrCreate, FileAccess.ReadWrite);
 			StreamReader sr																				= new StreamReader(fs);
 			string l;
 			string sLastLine																			= "";

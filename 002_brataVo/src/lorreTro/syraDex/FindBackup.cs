@@ -43,7 +43,7 @@ namespace brataVo.lorreTro.syraDex
 			if (iSharpSignForCDNumber != -1)
                 sNumber = sCdMark.Substring(iSharpSignForCDNumber + 1, sCdMark.Length - iSharpSignForCDNumber - 1);
 			
-			AddCDStructureToTreeView("CdInfo\\brataVo_CD_" + sNumber);
+			AddCDStructureToTreeView(Path.Combine("CDInfo", "brataVo_CD_" + sNumber));
             
 			// Deselecting the item lets the same CD be clicked again.
 			m_fForm.lwCdsLIst.SelectedItems[0].Selected = false;
@@ -55,11 +55,11 @@ namespace brataVo.lorreTro.syraDex
 			
             //Load file that contain CD INFO( specified CD number and date interval for data that is on the CD) and search for CD (CDs) specified
             //searched date
-            FileInfo fileCdsInfo = new FileInfo("CDInfo\\CdsNames");
+            FileInfo fileCdsInfo = new FileInfo(Path.Combine("CDInfo", "CdsNames"));
             if (fileCdsInfo.Exists) //if file exists
             {
                 // The file is opened for write access although it is only read.
-                FileStream fs = new FileStream("CDInfo\\CdsNames", FileMode.Open, FileAccess.ReadWrite);
+                FileStream fs = new FileStream(Path.Combine("CDInfo", "CdsNames"), FileMode.Open, FileAccess.ReadWrite);
                 StreamReader sr = new StreamReader(fs);
           
                 string sStartFinishDates = null;
@@ -164,7 +164,7 @@ namespace brataVo.lorreTro.syraDex
 
         private bool IsExistFileNameIntoCd(string psFileName, string psCDMark, bool bSearchWithFileOrUser)
         {
-            FileStream fs = new FileStream("CDInfo\\brataVo_CD_" + psCDMark, FileMode.Open, FileAccess.ReadWrite);
+            FileStream fs = new FileStream(Path.Combine("CDInfo", "brataVo_CD_" + psCDMark), FileMode.Open, FileAccess.ReadWrite);
             StreamReader sr = new StreamReader(fs);
 
             string sEntry = "";
@@ -219,13 +219,11 @@ namespace brataVo.lorreTro.syraDex
 
         private string GetFileNameFromEntry(string sEntryName) //'#e# name FileFullPath #/e#'
         {
-            int iPosOfLastSlash = sEntryName.LastIndexOf("\\");
-            if (iPosOfLastSlash == -1) 
-                iPosOfLastSlash = sEntryName.LastIndexOf("/");
+            int iPosOfLastSlash = Math.Max(sEntryName.LastIndexOf("\\"), sEntryName.LastIndexOf("/"));
 
-            // Takes the text after the last backslash, or after the last '/' only if there is no
-            // backslash. A trailing separator leaves an empty string, and then the whole entry is
-            // returned.
+            // Takes the text after the last backslash or '/', whichever comes later, as zip
+            // entries inside a catalogue use '/'. A trailing separator leaves an empty string, and
+            // then the whole entry is returned.
             string sFileName = sEntryName.Substring(iPosOfLastSlash + 1, sEntryName.Length - iPosOfLastSlash - 1);
             if (sFileName.Length == 0)
                 return sEntryName;

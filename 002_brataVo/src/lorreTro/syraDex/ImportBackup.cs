@@ -79,18 +79,18 @@ namespace brataVo.lorreTro.syraDex
 		private string GetCDMark()
 		{
 			string sMark = "";
-            FileInfo cdFile = new FileInfo("CDInfo\\CdsNames");
+            FileInfo cdFile = new FileInfo(Path.Combine("CDInfo", "CdsNames"));
 			// On first use the folder and an empty file are created, so the read below finds no
 			// lines and the mark becomes "1".
 			if (!cdFile.Exists)
 			{
 				System.IO.Directory.CreateDirectory("CDInfo");
-				FileStream fsTemp = new FileStream("CDInfo\\CdsNames", FileMode.CreateNew, FileAccess.ReadWrite);
+				FileStream fsTemp = new FileStream(Path.Combine("CDInfo", "CdsNames"), FileMode.CreateNew, FileAccess.ReadWrite);
                 fsTemp.Close();
                 sMark = "1";
 			}
 
-			FileStream fs = new FileStream("CDInfo\\CdsNames", FileMode.OpenOrCreate, FileAccess.ReadWrite);
+			FileStream fs = new FileStream(Path.Combine("CDInfo", "CdsNames"), FileMode.OpenOrCreate, FileAccess.ReadWrite);
 			StreamReader sr = new StreamReader(fs);
 			string sRow = "";
 			string sFinalRow = "";

@@ -691,8 +691,8 @@ namespace brataVo.talmeRen.lanraNor {
         public string GetRecorderDrive()	{
             int iSelectedLVIndex = GetSelectedRecorderIndex();
             // Requires a checked recorder. With none checked the index is -1 and the indexer
-            // throws. The device name must also be at least three characters long.
-            return lvRecorders.Items[iSelectedLVIndex].Text.Substring(0, 3);		// Drive have 3 char
+            // throws. The drive's root is the device name up to its first space.
+            return lvRecorders.Items[iSelectedLVIndex].Text.Split(' ')[0];
         }
         #endregion
         #region EventHandlers
