@@ -1,8 +1,7 @@
-// Stand-in for programs of other hosts that the program starts, chosen by the name it is started
-// under: the SQL Server maintenance tool sqlmaint.exe and the Oracle export tool EXP.exe (they
-// write a dump where the program looks for it, print their output and exit 0, or 1 when the
-// database or user is empty), the web browser iexplore.exe and Windows Installer msiexec.exe
-// (they record what they were asked to open or remove in <name>.log beside this program).
+// Stand-in for the database servers' backup tools that the program starts: the SQL Server
+// maintenance tool sqlmaint.exe and the Oracle export tool EXP.exe, chosen by the name it is
+// started under. They write a dump where the program looks for it, print their output and exit 0,
+// or 1 with a message when the database or user is empty.
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -12,15 +11,13 @@ static class StandIn
 	static int Main(string[] args)
 	{
 		string name = Path.GetFileNameWithoutExtension(Environment.GetCommandLineArgs()[0]).ToLowerInvariant();
-		string line = string.Join(" ", args);
 		switch (name)
 		{
 			case "sqlmaint": return SqlMaint(args);
 			case "exp": return Export(args);
 			default:
-				File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name + ".log"), line + Environment.NewLine);
-				Console.WriteLine(name + " " + line);
-				return 0;
+				Console.Error.WriteLine("unknown tool " + name);
+				return 2;
 		}
 	}
 

@@ -104,7 +104,7 @@ namespace brataVo.talmeRen
           if (Guid.TryParse(sProductCode, out gProductCode))
           {
             folderPath = Environment.GetFolderPath(Environment.SpecialFolder.System);
-            MSIEXEC = folderPath + @"\msiexec.exe";
+            MSIEXEC = Path.Combine(folderPath, "msiexec.exe");
             psiMSIEXEC = new System.Diagnostics.ProcessStartInfo(MSIEXEC);
             psiMSIEXEC.Arguments = "/x " + sProductCode;
             psiMSIEXEC.UseShellExecute = false;

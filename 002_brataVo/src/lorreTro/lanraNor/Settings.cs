@@ -315,6 +315,8 @@ namespace brataVo.lorreTro.lanraNor
 				loPropertyMe.SetValue(this,loValue);
 			}
 			UpdateValues();
+			// Kept in the file as soon as the settings page is left.
+			m_bsBackup.SaveData();
 		}
 
 		public virtual void UpdateValues() 
