@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using brataVo.talmeRen;
 using brataVo.talmeRen.lanraNor;
@@ -28,6 +29,24 @@ public class StartTests
 			for (int i = tabs.TabCount - 1; i >= 0; i--)
 				tabs.SelectedIndex = i;
 			Assert.IsType<frmBackups>(tabs.SelectedTab.Controls[0]);
+		});
+	}
+
+	[Fact]
+	public void ClosingAsksFirstAndKeepsTheWindowsSizeAndPlace()
+	{
+		frmBackupManage main = App.Main;
+		App.Run(delegate
+		{
+			main.WindowState = FormWindowState.Normal;
+			main.Size = new System.Drawing.Size(700, 520);
+			App.AnswerMessage(DialogResult.Cancel);
+			main.Close();
+			Assert.Equal("Are you sure that you want to close this program?", App.Messages.Single());
+			Assert.True(main.Visible);
+			brataVo.lorreTro.BackupXML saved = new brataVo.lorreTro.BackupXML();
+			saved.ReadXml(Path.Combine(App.Folder, "BackupXML.xml"));
+			Assert.Equal(main.Width.ToString(), saved.SETINGS.Rows.Cast<brataVo.lorreTro.BackupXML.SETINGSRow>().Single(r => r.SE_Name == "StartSizeX").SE_Value);
 		});
 	}
 
