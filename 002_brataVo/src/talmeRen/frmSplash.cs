@@ -23,6 +23,15 @@ namespace brataVo.talmeRen
 			m_Splash = new frmSplash();
 			m_Splash.Show();
 			Application.DoEvents();
+			// Closed at the latest once the message loop first waits, when no BackupSolution was
+			// built (an expired trial shows its message instead).
+			Application.Idle += CloseOnIdle;
+		}
+
+		private static void CloseOnIdle(object sender, System.EventArgs e)
+		{
+			Application.Idle -= CloseOnIdle;
+			CloseForm();
 		}
 
 		public static void SetStatus(string psStatus)
