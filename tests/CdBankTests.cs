@@ -47,10 +47,11 @@ public class CdBankTests
 			Assert.Equal(0, destinations.SelectedNode.Nodes[0].ImageIndex);
 			ListView recorders = (ListView)App.Field(page, "lvRecorders");
 			foreach (ListViewItem recorder in recorders.Items) recorder.Checked = recorder.Index == 1;
+			((CheckBox)App.Field(page, "cbVerifyWrittenData")).Checked = true;
 			App.AnswerMessage(DialogResult.OK);
 			App.Call(page, "bBurn_Click", null, EventArgs.Empty);
-
-			Assert.Equal("Burn complete successfuly.", App.Messages.Single());
+			RunTests.WaitFor(() => App.Messages.Count == 1);
+			Assert.Equal("Burn with verify written data complete successfuly.", App.Messages.Single());
 			Assert.Equal("a", File.ReadAllText(Path.Combine(App.Folder, "drive2", run, "Plain", "a.txt")));
 			Assert.Equal(run.Substring(0, 8), Bank("CdsNames").Trim().Split(' ')[1]);
 			string mark = Bank("CdsNames").Trim().Split('\n').Last().Split(' ')[0];
