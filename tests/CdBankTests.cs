@@ -30,10 +30,7 @@ public class CdBankTests
 	{
 		App.Run(delegate
 		{
-			string source = Path.Combine(App.Folder, "burn-source");
-			Directory.CreateDirectory(Path.Combine(source, "sub"));
-			File.WriteAllText(Path.Combine(source, "a.txt"), "a");
-			File.WriteAllText(Path.Combine(source, "sub", "b.txt"), "b");
+			string source = RunTests.SourceTree("burn-source");
 			string destination = Directory.CreateDirectory(Path.Combine(App.Folder, "burn-destination")).FullName;
 			Backup copy = RunTests.NewFileBackup("Plain", source, destination, false, false);
 			Backup zip = RunTests.NewFileBackup("Packed", source, destination, true, false);

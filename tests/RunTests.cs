@@ -58,6 +58,16 @@ public class RunTests
 		return Directory.GetDirectories(backup.Destination).OrderBy(d => d).Last(d => Directory.Exists(Path.Combine(d, backup.Name)));
 	}
 
+	/// <summary>A folder to back up, holding a.txt and sub/b.txt.</summary>
+	internal static string SourceTree(string name)
+	{
+		string source = Path.Combine(App.Folder, name);
+		Directory.CreateDirectory(Path.Combine(source, "sub"));
+		File.WriteAllText(Path.Combine(source, "a.txt"), "a");
+		File.WriteAllText(Path.Combine(source, "sub", "b.txt"), "b");
+		return source;
+	}
+
 	private static string[] ZipEntries(string folder)
 	{
 		using (ZipFile zip = new ZipFile(Directory.GetFiles(folder, "*.zip").Single()))
@@ -69,10 +79,7 @@ public class RunTests
 	{
 		App.Run(delegate
 		{
-			string source = Path.Combine(App.Folder, "run-source");
-			Directory.CreateDirectory(Path.Combine(source, "sub"));
-			File.WriteAllText(Path.Combine(source, "a.txt"), "a");
-			File.WriteAllText(Path.Combine(source, "sub", "b.txt"), "b");
+			string source = SourceTree("run-source");
 			string destination = Directory.CreateDirectory(Path.Combine(App.Folder, "run-destination")).FullName;
 			Backup copy = NewFileBackup("Copy", source, destination, false, false);
 			Backup zip = NewFileBackup("Zipped", source, destination, true, true);
