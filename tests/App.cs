@@ -167,10 +167,4 @@ public static class App
 	{
 		return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
 	}
-
-	/// <summary>Lets the UI thread handle what worker threads handed to it.</summary>
-	public static void Pump()
-	{
-		Run(Application.DoEvents);
-	}
 }

@@ -26,7 +26,6 @@ public class DefinitionTests
 	[Fact]
 	public void FileTypeIsCreatedEditedDeletedAndKept()
 	{
-		App.Main.ToString();
 		App.Run(delegate
 		{
 			frmFileTypes page = frmFileTypes.Singleton;
@@ -97,7 +96,6 @@ public class DefinitionTests
 	[Fact]
 	public void FileTypeDialogRefusesAnExtensionThatIsNotStarDotExt()
 	{
-		App.Main.ToString();
 		App.Run(delegate
 		{
 			frmFileTypes page = frmFileTypes.Singleton;
