@@ -31,6 +31,8 @@ public class BackupTests
 		App.SetProperty(dialog, "Username", "admin");
 		App.SetProperty(dialog, "Password", "secret");
 		App.SetProperty(dialog, "BackupTool", Path.Combine(App.Folder, "tool.exe"));
+		ComboBox schedules = (ComboBox)App.Field(dialog, "cmSchedule");
+		schedules.SelectedIndex = schedules.FindStringExact("Nightly");
 		dialog.DialogResult = DialogResult.OK;
 	}
 
@@ -72,6 +74,13 @@ public class BackupTests
 			Assert.Equal("SQL", sqlRow["BC_Type"]);
 			Assert.NotEqual("secret", sqlRow["BC_DBpass"]);
 			Assert.Equal("ORC", SavedRow("Sales Oracle")["BC_Type"]);
+			foreach (string name in new[] { "Sales SQL", "Sales Oracle" })
+			{
+				foreach (ListViewItem item in list.Items) item.Selected = item.Text == name;
+				App.Answer(name == "Sales SQL" ? "frmSQLDBBackup" : "frmOracleDBBackup", delegate (Form dialog) { dialog.DialogResult = DialogResult.OK; });
+				App.Call(page, "lvBackups_ItemActivate", list, EventArgs.Empty);
+				Assert.Equal(nightly.ID, SavedRow(name)["BC_SC_ID"]);
+			}
 
 			Crownwood.Magic.Controls.TabControl tabs = (Crownwood.Magic.Controls.TabControl)App.Field(frmBackupTabs.Singleton, "tcBackups");
 			tabs.SelectedIndex = 1;
@@ -79,7 +88,7 @@ public class BackupTests
 			tabs.SelectedIndex = 2;
 			((DateTimePicker)App.Field(frmBackupsSchedules.Singleton, "dtpTo")).Value = frmBackupsSchedules.Singleton.FromDate.AddDays(3);
 			App.Call(frmBackupsSchedules.Singleton, "bRefresh_Click", null, EventArgs.Empty);
-			Assert.Equal(3, frmBackupsSchedules.Singleton.lvBackups.Items.Count);
+			Assert.Equal(9, frmBackupsSchedules.Singleton.lvBackups.Items.Count);
 			tabs.SelectedIndex = 0;
 
 			foreach (ListViewItem item in list.Items) item.Selected = item.Text == "Documents";

@@ -518,7 +518,6 @@ namespace brataVo.talmeRen.syraDex
 			this.cmbSchedule.DataSource = this.dsCombo.SchedulesCombo;
 			this.cmbSchedule.DisplayMember = "Text";
 			this.cmbSchedule.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-			this.cmbSchedule.ItemHeight = 13;
 			this.cmbSchedule.Location = new System.Drawing.Point(16, 16);
 			this.cmbSchedule.Name = "cmbSchedule";
 			this.cmbSchedule.Size = new System.Drawing.Size(520, 21);

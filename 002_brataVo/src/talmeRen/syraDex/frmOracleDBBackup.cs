@@ -66,7 +66,7 @@ namespace brataVo.talmeRen.syraDex
 			// These column names must match the DisplayMember and ValueMember strings used in
 			// UpdateSchedulesCombo.
 			DataColumn oText = new DataColumn("Text");
-			DataColumn oValue = new DataColumn("Value");
+			DataColumn oValue = new DataColumn("Value", typeof(int));
 			m_dtSchedules.Columns.Add( oText );
 			m_dtSchedules.Columns.Add( oValue );
 			cmSchedule.DataSource = m_dtSchedules;

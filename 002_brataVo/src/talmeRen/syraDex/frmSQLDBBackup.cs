@@ -199,10 +199,8 @@ namespace brataVo.talmeRen.syraDex
 			//
 			InitializeComponent();
 
-			// These columns have no type, so they default to string and Value holds the ID as
-			// text. Readers parse it back with Convert.ToInt32.
 			DataColumn dcText = new DataColumn( "Text" );
-			DataColumn dcValue = new DataColumn( "Value" );
+			DataColumn dcValue = new DataColumn( "Value", typeof(int) );
 			m_dtSchedules.Columns.Add( dcText );
 			m_dtSchedules.Columns.Add( dcValue );
 
