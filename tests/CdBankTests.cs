@@ -82,20 +82,27 @@ public class CdBankTests
 		{
 			App.Run(delegate
 			{
-				App.Answer("frmImportBackup", delegate (Form dialog)
-				{
-					ComboBox drives = (ComboBox)App.Field(dialog, "cbDrives");
-					drives.SelectedItem = drives.Items.Cast<object>().Single(d => d.ToString().Contains(cd));
-					((DateTimePicker)App.Field(dialog, "dtpDateFrom")).Value = new DateTime(2023, 4, 1);
-					App.Call(dialog, "button1_Click", null, EventArgs.Empty);
-				});
-				App.AnswerMessage(DialogResult.OK);
 				App.Open(frmFindBackup.Singleton);
-				App.Call(frmFindBackup.Singleton, "btnImport_Click", null, EventArgs.Empty);
-				Assert.StartsWith("Import done! Mark CD as #", App.Messages.Single());
-				string mark = App.Messages.Single().Split('#')[1];
+				DirectoryInfo bank = Directory.CreateDirectory(Path.Combine(App.Folder, "CDInfo"));
+				int catalogues = bank.GetFiles("brataVo_CD_*").Length;
+				for (int opening = 1; opening <= 2; opening++)
+				{
+					App.Answer("frmImportBackup", delegate (Form dialog)
+					{
+						ComboBox drives = (ComboBox)App.Field(dialog, "cbDrives");
+						drives.SelectedItem = drives.Items.Cast<object>().Single(d => d.ToString().Contains(cd));
+						((DateTimePicker)App.Field(dialog, "dtpDateFrom")).Value = new DateTime(2023, 4, 1);
+						App.Call(dialog, "button1_Click", null, EventArgs.Empty);
+					});
+					App.AnswerMessage(DialogResult.OK);
+					App.Call(frmFindBackup.Singleton, "btnImport_Click", null, EventArgs.Empty);
+					Assert.Equal(opening, App.Messages.Count);
+				}
+				Assert.Equal(catalogues + 2, bank.GetFiles("brataVo_CD_*").Length);
+				Assert.StartsWith("Import done! Mark CD as #", App.Messages.Last());
+				string mark = App.Messages.Last().Split('#')[1];
 				Assert.Contains("20230405060708\\Elsewhere\\report.txt", Bank("brataVo_CD_" + mark));
-				Assert.Equal(new[] { "CD #" + mark }, Find(new DateTime(2023, 4, 2), "report.txt"));
+				Assert.Contains("CD #" + mark, Find(new DateTime(2023, 4, 2), "report.txt"));
 			});
 		}
 		finally

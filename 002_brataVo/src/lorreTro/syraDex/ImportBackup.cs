@@ -18,9 +18,8 @@ namespace brataVo.lorreTro.syraDex
 		protected override void ResetAssociatedForm()
 		{
 			AssociatedForm = global::brataVo.talmeRen.lanraNor.frmImportBackup.Singleton;
-			// Each call adds another handler to the shared form's event, so calling this more than
-			// once makes one import run once per subscription.
-			global::brataVo.talmeRen.lanraNor.frmImportBackup.Singleton.ImportBackupStructure += new global::brataVo.talmeRen.lanraNor.frmImportBackup.ImportBackupEventHandler(OnImportBackupStructure);
+			// Replaces the handler of an earlier opening, so one click imports once.
+			global::brataVo.talmeRen.lanraNor.frmImportBackup.Singleton.ImportBackupStructure = new global::brataVo.talmeRen.lanraNor.frmImportBackup.ImportBackupEventHandler(OnImportBackupStructure);
 		}
 
 		public ImportBackup()
