@@ -51,6 +51,19 @@ public class StartTests
 	}
 
 	[Fact]
+	public void TheSplashClosesOnceAMessageShownWhileLoadingIsAnswered()
+	{
+		App.Run(delegate
+		{
+			frmSplash.ShowSplashScreen();
+			App.AnswerMessage(DialogResult.OK);
+			MessageBox.Show("The trial version has expired! Please purchase the licence");
+		});
+		bool open = true;
+		RunTests.WaitFor(delegate { App.Run(delegate { open = Application.OpenForms.OfType<frmSplash>().Any(); }); return !open; });
+	}
+
+	[Fact]
 	public void TrialRefusesToRunAfterThirtyDays()
 	{
 		string trial = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "brataVo", "trialstart");

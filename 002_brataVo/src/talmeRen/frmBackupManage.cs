@@ -388,7 +388,10 @@ namespace brataVo.talmeRen
         m_sWorkingDirectory = @".";
         m_bsBackup = new BackupSolution(false);
         if (m_bsBackup.Settings.StartLocation != Point.Empty)
+        {
+          this.StartPosition = FormStartPosition.Manual;
           this.Location = m_bsBackup.Settings.StartLocation;
+        }
         if (m_bsBackup.Settings.StartSize != Size.Empty)
           this.Size = m_bsBackup.Settings.StartSize;
         this.WindowState = m_bsBackup.Settings.WindowState;
@@ -406,7 +409,10 @@ namespace brataVo.talmeRen
         m_sWorkingDirectory = @".";
         m_bsBackup = new BackupSolution(false);
         if (m_bsBackup.Settings.StartLocation != Point.Empty)
+        {
+          this.StartPosition = FormStartPosition.Manual;
           this.Location = m_bsBackup.Settings.StartLocation;
+        }
         if (m_bsBackup.Settings.StartSize != Size.Empty)
           this.Size = m_bsBackup.Settings.StartSize;
         this.WindowState = m_bsBackup.Settings.WindowState;

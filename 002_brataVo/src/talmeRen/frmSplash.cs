@@ -30,6 +30,9 @@ namespace brataVo.talmeRen
 
 		private static void CloseOnIdle(object sender, System.EventArgs e)
 		{
+			// A modal message box disables the splash, and a disabled form does not close under
+			// Mono: wait for the first idle after the box.
+			if (m_Splash != null && !m_Splash.Enabled) return;
 			Application.Idle -= CloseOnIdle;
 			CloseForm();
 		}

@@ -158,7 +158,7 @@ namespace brataVo.talmeRen.lanraNor
 			this.lblCopyRight.Font = new System.Drawing.Font("Tahoma", 6.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(204)));
 			this.lblCopyRight.Location = new System.Drawing.Point(2, 8);
 			this.lblCopyRight.Name = "lblCopyRight";
-			this.lblCopyRight.Size = new System.Drawing.Size(195, 11);
+			this.lblCopyRight.Size = new System.Drawing.Size(195, 12);
 			this.lblCopyRight.TabIndex = 30;
 			this.lblCopyRight.Text = "Copyright © 2006 Jalsatia, All Rights Reserved. ";
 			// 
@@ -170,7 +170,7 @@ namespace brataVo.talmeRen.lanraNor
 			this.linkJalsatia.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
 			this.linkJalsatia.Location = new System.Drawing.Point(88, 24);
 			this.linkJalsatia.Name = "linkJalsatia";
-			this.linkJalsatia.Size = new System.Drawing.Size(99, 11);
+			this.linkJalsatia.Size = new System.Drawing.Size(99, 12);
 			this.linkJalsatia.TabIndex = 31;
 			this.linkJalsatia.TabStop = true;
 			this.linkJalsatia.Text = "www.jalsatia.example";
