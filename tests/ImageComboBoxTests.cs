@@ -10,7 +10,7 @@ public class ImageComboBoxTests
 		public void Draw(DrawItemEventArgs e) { OnDrawItem(e); }
 	}
 
-	static Color DrawRow(int imageIndex)
+	static Color DrawRow(int imageIndex, string imageIndexMember = "ImageIndex", bool bound = true)
 	{
 		DataTable table = new DataTable();
 		table.Columns.Add("Text", typeof(string));
@@ -23,10 +23,15 @@ public class ImageComboBoxTests
 
 		Probe combo = new Probe();
 		combo.BindingContext = new BindingContext();
-		combo.DataSource = table;
-		combo.DisplayMember = "Text";
-		combo.ValueMember = "Text";
-		combo.ImageIndexMember = "ImageIndex";
+		if (bound)
+		{
+			combo.DataSource = table;
+			combo.DisplayMember = "Text";
+			combo.ValueMember = "Text";
+		}
+		else
+			combo.Items.Add("row");
+		combo.ImageIndexMember = imageIndexMember;
 		combo.ImageList = images;
 
 		Bitmap canvas = new Bitmap(100, 16);
@@ -44,5 +49,12 @@ public class ImageComboBoxTests
 	{
 		Assert.Equal(Color.Red.ToArgb(), DrawRow(0).ToArgb());
 		Assert.NotEqual(Color.Red.ToArgb(), DrawRow(1).ToArgb());
+	}
+
+	[Fact]
+	public void DrawsTextOnlyForPlainItemsOrAnImageMemberThatIsNotThere()
+	{
+		Assert.NotEqual(Color.Red.ToArgb(), DrawRow(0, null, false).ToArgb());
+		Assert.NotEqual(Color.Red.ToArgb(), DrawRow(0, "Missing").ToArgb());
 	}
 }

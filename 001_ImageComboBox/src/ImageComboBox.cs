@@ -81,27 +81,28 @@ namespace ImageComboBox
 			
 			StringFormat drawFormat = new StringFormat();
 			drawFormat.FormatFlags = StringFormatFlags.NoWrap;
+			Brush textBrush = new SolidBrush(e.ForeColor);
 
 			string text = this.Text;
 			int imgIndex=0;
 			if (e.Index>=0)
 			{
 				BindingMemberInfo bmi = new BindingMemberInfo(this.DisplayMember);
-				// The DataSource must be set and bound, otherwise the lookup or the List access
-				// fails; the same row index is then used for both the text and the image member.
-				CurrencyManager lm = (CurrencyManager)this.BindingContext[this.DataSource, bmi.BindingPath];
-				object item = lm.List[e.Index];
+				// Without a DataSource the plain items are drawn; the same row index is used for
+				// both the text and the image member.
+				CurrencyManager lm = this.DataSource==null ? null : (CurrencyManager)this.BindingContext[this.DataSource, bmi.BindingPath];
+				object item = lm==null ? this.Items[e.Index] : lm.List[e.Index];
 				object val = FilterItemOnProperty(item, bmi.BindingField, lm);
 				text = val.ToString();					
 
 				
 				bmi = new BindingMemberInfo(this.ImageIndexMember);
-				lm = (CurrencyManager)this.BindingContext[this.DataSource, bmi.BindingPath];
-				item = lm.List[e.Index];
+				lm = this.DataSource==null ? null : (CurrencyManager)this.BindingContext[this.DataSource, bmi.BindingPath];
+				item = lm==null ? this.Items[e.Index] : lm.List[e.Index];
 				val = FilterItemOnProperty(item, bmi.BindingField, lm);
-				// The image member must resolve to a boxed int; any other value type, or a value
-				// left unchanged because the member was not found, makes this cast throw.
-				imgIndex = (int)val;
+				// The image member must resolve to a boxed int; any other value, or the row left
+				// unchanged because the member was not found, draws the text only.
+				imgIndex = val is int ? (int)val : -1;
 			}
 
 			// Without an image list, or with an index outside it, only the text is drawn across
@@ -153,9 +154,10 @@ namespace ImageComboBox
 				}
 			
 				e.Graphics.DrawImage(bmp, newImageRect);
+				bmp.Dispose();
 				e.Graphics.DrawString(text, 
 					       this.Font, 
-					       new SolidBrush(e.ForeColor), 
+					       textBrush, 
 						 newRectangleF,
 					       drawFormat);
 			}
@@ -168,13 +170,15 @@ namespace ImageComboBox
 	
 				e.Graphics.DrawString(text, 
 					       	     this.Font, 
-						     new SolidBrush(e.ForeColor), 
+						     textBrush, 
 						     new RectangleF(e.Bounds.X, 
 							e.Bounds.Y, 
 							e.Bounds.Width,
 							e.Bounds.Height),
 						    drawFormat);
 			}
+			textBrush.Dispose();
+			drawFormat.Dispose();
 		}
 		#region Custom Properties
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
