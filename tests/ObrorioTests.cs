@@ -1,5 +1,6 @@
 using System.Collections;
 using System.IO;
+using System.Linq;
 using obrorio;
 using Record = obrorio.Record;
 using File = System.IO.File;
@@ -13,7 +14,7 @@ public class ObrorioTests : TestFolder
 	{
 		Write("src/20240101120000/bk/a.txt", "first file");
 		Write("src/20240101120000/bk/sub/b.txt", "second file");
-		record.UpdateProgressBar = delegate { };
+		File.WriteAllBytes(Path.Combine(Root, "src", "20240101120000", "bk", "c.bin"), new byte[] { 0x80 });
 		record.BurnComplete = delegate (int status) { m_iStatus = status; };
 		record.Init();
 		Folder root = new Folder();
@@ -24,7 +25,7 @@ public class ObrorioTests : TestFolder
 	}
 
 	[Fact]
-	public void RecordsAFolderTreeOnTheDisc()
+	public void RecordsAFolderTreeOnTheDiscAndReportsCompletionWithoutAProgressHandler()
 	{
 		Record record = new Record();
 		BurnSourceTree(record);
@@ -40,8 +41,8 @@ public class ObrorioTests : TestFolder
 		Folder root = BurnSourceTree(new Record());
 		Assert.Null(root.VerifyDataSingleThread());
 		File.WriteAllText(Path.Combine(Root, "drive", "20240101120000", "bk", "sub", "b.txt"), "changed file");
+		File.WriteAllBytes(Path.Combine(Root, "drive", "20240101120000", "bk", "c.bin"), new byte[] { 0x81 });
 		ArrayList bad = root.VerifyDataSingleThread();
-		Assert.Single(bad);
-		Assert.Equal("b.txt", ((obrorio.File)bad[0]).Name);
+		Assert.Equal(new[] { "b.txt", "c.bin" }, bad.Cast<obrorio.File>().Select(f => f.Name).OrderBy(n => n));
 	}
 }

@@ -140,10 +140,11 @@ namespace obrorio
 
 			//open the file
 			System.IO.FileStream fsSource = new System.IO.FileStream(sSourceFilePath,FileMode.Open,FileAccess.Read);
-			System.IO.StreamReader trSource = new StreamReader(fsSource);
+			// Read as Latin-1, one character for each byte, so the blocks compare the raw bytes.
+			System.IO.StreamReader trSource = new StreamReader(fsSource, System.Text.Encoding.GetEncoding(28591), false);
 
 			System.IO.FileStream fsDest = new System.IO.FileStream(sDestFilePath,FileMode.Open,FileAccess.Read);
-			System.IO.StreamReader trDest = new StreamReader(fsDest);
+			System.IO.StreamReader trDest = new StreamReader(fsDest, System.Text.Encoding.GetEncoding(28591), false);
 
 			char[] pServerBuff = new char[m_iVerifyBlockSize];
 			char[] pClientBuff = new char[m_iVerifyBlockSize];
@@ -162,7 +163,7 @@ namespace obrorio
 				iSourceChars += iBlockReadedS;
 
 				if(VerifyProgress!=null)
-					VerifyProgress((double)iSourceChars/Size, this);
+					VerifyProgress(Size > 0 ? (double)iSourceChars/Size : 1, this);
 
 				// if Blocks are not of the same Length or they are not the same bytes at all
 				bReadLoop = (iBlockReadedS == iBlockReadedD && IsSameBuffer(pServerBuff, pClientBuff));

@@ -469,6 +469,8 @@ namespace obrorio
 							{
 								if(sFullFileName.Length>=1)
 									WriteFileNameToTextFile(sFullFileName, sw);
+								if(WriteFileToStructure!=null)
+									WriteFileToStructure(sFullFileName);
 							}
 							else
 							{
@@ -492,6 +494,7 @@ namespace obrorio
 							WriteFileNameToTextFile(sFullFileName, sw);
 						}
 					}
+					zf.Close();
 				}
 				else
 				{

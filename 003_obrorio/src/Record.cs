@@ -122,15 +122,15 @@ namespace obrorio
 
 		/// <summary>
 		/// Burning stays disabled until every recorder has finished Init; with zero recorders this
-		/// is never raised.
+		/// is never raised. It is enabled before the handler runs, so the handler may burn.
 		/// </summary>
 		private void RecordersInitDone()
 		{
+			m_bBurnEnabled = true;
 			if (AllRecordersReady != null)
 			{
 				AllRecordersReady();
 			}
-			m_bBurnEnabled = true;
 		}
 
 		private bool m_bBurnEnabled = false; //flag that indicates if the recorders are ready for burning
@@ -140,8 +140,7 @@ namespace obrorio
 		}
 
 		/// <summary>
-		/// Collects mismatched source file paths across calls; it is never cleared, so a second
-		/// verification appends to the first list.
+		/// Collects the mismatched source file paths of the last verification.
 		/// </summary>
 		ArrayList al = new ArrayList();
 
@@ -206,6 +205,7 @@ namespace obrorio
 			string sDeviceName = Recorders[RecorderNum].DeviceName.ToString();
 			string sDeviceLetter = GetDriveLetter(sDeviceName);
 
+			al = new ArrayList();
 			CompareAllFolders(SourceFolders, sDeviceLetter);
 			return al;
 		}
@@ -213,13 +213,13 @@ namespace obrorio
 		private string GetLastFolder(string sFoldersPath)
 		{
 			string sLastFolder = "";
-			int topPosition = sFoldersPath.LastIndexOf("\\",0, sFoldersPath.Length);
+			int topPosition = sFoldersPath.LastIndexOf("\\");
 			if ( topPosition != -1 && topPosition != (sFoldersPath.Length-1))
 				sLastFolder = sFoldersPath.Substring(topPosition+1,sFoldersPath.Length-1-topPosition);
 			else if (topPosition != -1 && topPosition == (sFoldersPath.Length-1))
 			{
 				sFoldersPath = sFoldersPath.Substring(0, topPosition);
-				int topPosition2 = sFoldersPath.LastIndexOf("\\", 0, sFoldersPath.Length);
+				int topPosition2 = sFoldersPath.LastIndexOf("\\");
 				if (topPosition2 != -1)
 					sLastFolder = sFoldersPath.Substring(topPosition2+1, sFoldersPath.Length-1-topPosition2);
 			} 
@@ -230,9 +230,8 @@ namespace obrorio
 		{
 			for(int i = 0; i<SourceFolders.Length; ++i)
 			{
-				// Each source folder is looked up on the disc under the same full path string
-				// appended to the drive root.
-				CompareFolders(SourceFolders[i].ToString(), sDrive + "\\" + SourceFolders[i].ToString());
+				// Each source folder was burned under its own name at the root of the disc.
+				CompareFolders(SourceFolders[i].ToString(), sDrive + GetLastFolder(SourceFolders[i].ToString()));
 			}
 		}
 
@@ -304,12 +303,13 @@ namespace obrorio
 		private bool IsSameFiles(string sFirstFileFullName, string sSecondFileFullName)
 		{
 			FileStream fsFirstFile = new FileStream(sFirstFileFullName, FileMode.Open, FileAccess.Read);
-			StreamReader srFirstFile = new StreamReader(fsFirstFile);
+			StreamReader srFirstFile = new StreamReader(fsFirstFile, System.Text.Encoding.GetEncoding(28591), false);
 
 			FileStream fsSecondFile = new FileStream(sSecondFileFullName, FileMode.Open, FileAccess.Read);
-			StreamReader srSecondFile = new StreamReader(fsSecondFile);
+			StreamReader srSecondFile = new StreamReader(fsSecondFile, System.Text.Encoding.GetEncoding(28591), false);
 			
-			// Compared as text through StreamReader in 10-character blocks, not as raw bytes.
+			// Read as Latin-1, one character for each byte, so the 10-character blocks compare
+			// the raw bytes.
 			char[] file1buffer = new char[10];
 			char[] file2buffer = new char[10];
 			int iReturn1 = 0;
@@ -509,10 +509,9 @@ namespace obrorio
 			if (UpdateProgressBar != null)
 			{
 				UpdateProgressBar(1, 1, "Complete");
-				// BurnComplete is raised only when UpdateProgressBar is set, and is not
-				// null-checked itself.
-				BurnComplete((int)status);
 			}
+			if (BurnComplete != null)
+				BurnComplete((int)status);
 		}
 		#endregion	
 	}
