@@ -9,7 +9,7 @@
 #define DRIVE_FIXED 3
 #define DRIVE_CDROM 5
 
-long GetDriveType(const char *root)
+int GetDriveType(const char *root)
 {
 	struct statvfs fs;
 	if (statvfs(root, &fs) != 0)
@@ -17,8 +17,8 @@ long GetDriveType(const char *root)
 	return (fs.f_flag & ST_RDONLY) ? DRIVE_CDROM : DRIVE_FIXED;
 }
 
-long GetVolumeInformation(const char *root, char *volumeName, long volumeNameSize, long serialNumber,
-	long maximumComponentLength, long fileSystemFlags, char *fileSystemName, long fileSystemNameSize)
+int GetVolumeInformation(const char *root, char *volumeName, int volumeNameSize, unsigned int *serialNumber,
+	unsigned int *maximumComponentLength, unsigned int *fileSystemFlags, char *fileSystemName, int fileSystemNameSize)
 {
 	struct statvfs fs;
 	const char *name = strrchr(root, '/');
@@ -29,5 +29,8 @@ long GetVolumeInformation(const char *root, char *volumeName, long volumeNameSiz
 	volumeName[volumeNameSize - 1] = '\0';
 	strncpy(fileSystemName, (fs.f_flag & ST_RDONLY) ? "CDFS" : "LOCAL", fileSystemNameSize - 1);
 	fileSystemName[fileSystemNameSize - 1] = '\0';
+	*serialNumber = (unsigned int)fs.f_fsid;
+	*maximumComponentLength = (unsigned int)fs.f_namemax;
+	*fileSystemFlags = (fs.f_flag & ST_RDONLY) ? 0x80000 : 0;
 	return 1;
 }

@@ -40,7 +40,7 @@ public class CdBankTests
 			frmBurn page = frmBurn.Singleton;
 			App.Open(page);
 			TreeView destinations = (TreeView)App.Field(page, "tvDestinations");
-			destinations.SelectedNode = destinations.Nodes.Cast<TreeNode>().Single(n => n.Text == destination);
+			page.SelectDestination(destination);
 			Assert.Equal(0, destinations.SelectedNode.Nodes[0].ImageIndex);
 			ListView recorders = (ListView)App.Field(page, "lvRecorders");
 			foreach (ListViewItem recorder in recorders.Items) recorder.Checked = recorder.Index == 1;
@@ -50,13 +50,16 @@ public class CdBankTests
 			RunTests.WaitFor(() => App.Messages.Count == 1);
 			Assert.Equal("Burn with verify written data complete successfuly.", App.Messages.Single());
 			Assert.Equal("a", File.ReadAllText(Path.Combine(App.Folder, "drive2", run, "Plain", "a.txt")));
-			Assert.Equal(run.Substring(0, 8), Bank("CdsNames").Trim().Split(' ')[1]);
-			string mark = Bank("CdsNames").Trim().Split('\n').Last().Split(' ')[0];
+			string record = Bank("CdsNames").Trim().Split('\n').Last();
+			Assert.Equal(run.Substring(0, 8), record.Split(' ')[1]);
+			string mark = record.Split(' ')[0];
 			Assert.Contains(run + "\\Plain\\sub\\b.txt", Bank("brataVo_CD_" + mark));
 			Assert.Equal("CD Mark " + mark, ((Control)App.Field(page, "glCDMark")).Text);
 			destinations = (TreeView)App.Field(page, "tvDestinations");
 			Assert.Equal(1, destinations.Nodes.Cast<TreeNode>().Single(n => n.Text == destination).Nodes[0].ImageIndex);
 
+			string cds = Path.Combine(App.Folder, "CDInfo", "CdsNames");
+			File.WriteAllText(cds, "0" + Environment.NewLine + File.ReadAllText(cds));
 			DateTime day = DateTime.ParseExact(run.Substring(0, 8), "yyyyMMdd", null);
 			Assert.Equal(new[] { "CD #" + mark }, Find(day, "b.txt"));
 			Assert.Equal("File with specified name and selected date exists on CD", frmFindBackup.Singleton.lFindBackupResult.Text);
@@ -65,6 +68,53 @@ public class CdBankTests
 			Assert.NotEmpty(frmFindBackup.Singleton.tvCdStructure.Nodes);
 			Assert.Empty(Find(day, "missing.txt"));
 			Assert.Equal("No entry on CD for specified Date and File name", frmFindBackup.Singleton.lFindBackupResult.Text);
+		});
+	}
+
+	[Fact]
+	public void AFolderTooBigBurnsNothingAndAFailedBurnWithVerifyIsReportedAndLogged()
+	{
+		App.Run(delegate
+		{
+			string destination = Directory.CreateDirectory(Path.Combine(App.Folder, "bank-destination")).FullName;
+			RunTests.NewFileBackup("Banked", RunTests.SourceTree("bank-source"), destination, false, false);
+			string big = Directory.CreateDirectory(Path.Combine(destination, "20000101000000", "Big")).FullName;
+			using (FileStream file = File.Create(Path.Combine(big, "big.bin"))) file.SetLength(700L * 1024 * 1024);
+			Directory.CreateDirectory(Path.Combine(destination, "20000102000000", "Small"));
+			File.WriteAllText(Path.Combine(destination, "20000102000000", "Small", "a.txt"), "a");
+
+			frmBurn page = frmBurn.Singleton;
+			App.Open(page);
+			page.SelectDestination(destination);
+			ListView recorders = (ListView)App.Field(page, "lvRecorders");
+			foreach (ListViewItem recorder in recorders.Items) recorder.Checked = recorder.Index == 0;
+			((CheckBox)App.Field(page, "cbVerifyWrittenData")).Checked = false;
+			App.Call(page, "bBurn_Click", null, EventArgs.Empty);
+			Assert.True(page.BurningEnabled);
+			Assert.False(page.BurnProgressVisible);
+
+			Directory.Delete(Path.Combine(destination, "20000101000000"), true);
+			Directory.CreateDirectory(Path.Combine(App.Folder, "drive", "20000102000000"));
+			File.WriteAllText(Path.Combine(App.Folder, "drive", "20000102000000", "Small"), "not a folder");
+			((CheckBox)App.Field(page, "cbVerifyWrittenData")).Checked = true;
+			App.AnswerMessage(DialogResult.OK);
+			App.Call(page, "bBurn_Click", null, EventArgs.Empty);
+			RunTests.WaitFor(() => App.Messages.Count == 1);
+			Assert.Equal("Burn complete fail!", App.Messages.Single());
+
+			string log = Path.Combine(App.Folder, "burn.log");
+			File.WriteAllText(log, new string('x', 100000));
+			App.Answer("DialogForm", delegate (Form dialog)
+			{
+				object save = App.Field(page, "saveLog");
+				Func<string, object> field = name => typeof(FileDialog).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(save);
+				((ComboBox)field("fileNameComboBox")).Text = log;
+				((Button)field("openSaveButton")).PerformClick();
+			});
+			App.AnswerMessage(DialogResult.Yes);
+			App.Call(page, "bSaveLog_Click", null, EventArgs.Empty);
+			Assert.Contains("found bad files", File.ReadAllText(log));
+			Assert.DoesNotContain("xxx", File.ReadAllText(log));
 		});
 	}
 

@@ -98,6 +98,50 @@ public class RunTests
 	}
 
 	[Fact]
+	public void AFileMatchingTwoPatternsIsBackedUpOnce()
+	{
+		string source = SourceTree("patterns-source");
+		string[] patterns = { "*.txt", "a*" };
+		FileCopyBackup copier = new FileCopyBackup(source, true);
+		copier.Copy(Path.Combine(App.Folder, "patterns-copy"), patterns, "*", false, DateTime.Now);
+		Assert.Equal(2, copier.m_alCopiedBackups.Count);
+		string zipped = Path.Combine(App.Folder, "patterns-zip");
+		new FileZipBackup().Execute(zipped + Path.DirectorySeparatorChar, "p.zip", source, patterns, false);
+		Assert.Equal(new[] { "a.txt", "sub/b.txt" }, ZipEntries(zipped));
+	}
+
+	[Fact]
+	public void AFailingRunIsReportedAndAFailedZipIsClosed()
+	{
+		App.Run(delegate
+		{
+			string source = SourceTree("failing-source");
+			Process.Start("ln", "-s /nonexistent " + Path.Combine(source, "z.txt")).WaitForExit();
+			string destination = Directory.CreateDirectory(Path.Combine(App.Folder, "failing-destination")).FullName;
+			Backup zip = NewFileBackup("Failing zip", source, destination, true, false);
+			Execute(zip);
+			Assert.DoesNotContain("z.txt", ZipEntries(Path.Combine(RunFolder(zip), "Failing zip")));
+			string error = Directory.GetFiles(App.Solution.LogsFolder, "ErrLog*.txt").OrderBy(f => f).Last();
+			Assert.Contains("The compressed file is corupted and incomplete.", File.ReadAllText(error));
+
+			Backup copy = NewFileBackup("Failing copy", source, destination, false, false);
+			string logs = App.Solution.LogsFolder;
+			Directory.Move(logs, logs + ".away");
+			try
+			{
+				App.AnswerMessage(DialogResult.OK);
+				Execute(copy);
+				WaitFor(() => App.Messages.Count == 1);
+			}
+			finally
+			{
+				Directory.Move(logs + ".away", logs);
+			}
+			Assert.StartsWith("Execution of the selected backups failed", App.Messages.Single());
+		});
+	}
+
+	[Fact]
 	public void DatabaseBackupsRunTheirToolsAndAFailedRunIsMailed()
 	{
 		string tools = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "stubs");
@@ -125,18 +169,22 @@ public class RunTests
 					App.SetProperty(dialog, "Password", "secret");
 					App.SetProperty(dialog, "BackupTool", tool);
 				};
-				Backup sql = NewBackup("btnNewSqlBackup", "frmSQLDBBackup", d => fill(d, "SalesSql", Path.Combine(tools, "sqlmaint.exe")));
+				Backup sql = NewBackup("btnNewSqlBackup", "frmSQLDBBackup", d => { fill(d, "SalesSql", Path.Combine(tools, "sqlmaint.exe")); App.SetProperty(d, "Database", "sales 2024"); });
 				Backup oracle = NewBackup("btnNewOracleBackup", "frmOracleDBBackup", d => fill(d, "SalesOracle", Path.Combine(tools, "EXP.exe")));
 				string removed = Path.Combine(App.Folder, "sqlmaint.exe");
 				File.Copy(Path.Combine(tools, "sqlmaint.exe"), removed, true);
 				Backup broken = NewBackup("btnNewSqlBackup", "frmSQLDBBackup", d => fill(d, "Broken", removed));
 				File.Delete(removed);
+				string notATool = Path.Combine(App.Folder, "not-a-tool.exe");
+				File.WriteAllText(notATool, "text");
+				Backup unstartable = NewBackup("btnNewSqlBackup", "frmSQLDBBackup", d => fill(d, "Unstartable", notATool));
 
-				Execute(sql, oracle, broken);
-				Assert.Single(Directory.GetFiles(Path.Combine(RunFolder(sql), "SalesSql"), "sales_db_*.bak"));
+				Execute(sql, oracle, broken, unstartable);
+				Assert.Single(Directory.GetFiles(Path.Combine(RunFolder(sql), "SalesSql"), "sales 2024_db_*.bak"));
 				Assert.Single(Directory.GetFiles(Path.Combine(RunFolder(oracle), "SalesOracle"), "admin_*.dmp"));
 				string error = Directory.GetFiles(App.Solution.LogsFolder, "ErrLog*.txt").OrderBy(f => f).Last();
 				Assert.Contains("Could not find apropriate maintenance tool", File.ReadAllText(error));
+				Assert.Contains("SQL SERVER BCKUP with name : Unstartable", File.ReadAllText(error));
 
 				File.Copy(Path.Combine(tools, "sqlmaint.exe"), removed);
 				int errorLogs = Directory.GetFiles(App.Solution.LogsFolder, "ErrLog*.txt").Length;
@@ -162,15 +210,21 @@ public class RunTests
 			string source = Directory.CreateDirectory(Path.Combine(App.Folder, "timed-source")).FullName;
 			File.WriteAllText(Path.Combine(source, "a.txt"), "a");
 			string destination = Directory.CreateDirectory(Path.Combine(App.Folder, "timed-destination")).FullName;
-			App.Open(frmSchedules.Singleton);
-			App.Answer("frmOnceSchedule", delegate (Form dialog)
+			brataVo.talmeRen.frmExecuteSchedule.Singleton.Show();
+			brataVo.talmeRen.frmExecuteSchedule.Singleton.Close();
+			Func<string, Schedule> scheduleSoon = delegate (string name)
 			{
-				App.SetProperty(dialog, "ScheduleName", "Soon");
-				App.SetProperty(dialog, "DateAndTime", DateTime.Now.AddSeconds(4));
-				dialog.DialogResult = DialogResult.OK;
-			});
-			App.Click(frmSchedules.Singleton, "tobSchedule_ButtonClick", "btnScheduleOnce");
-			Schedule soon = App.Solution.NextSchedule;
+				App.Open(frmSchedules.Singleton);
+				App.Answer("frmOnceSchedule", delegate (Form dialog)
+				{
+					App.SetProperty(dialog, "ScheduleName", name);
+					App.SetProperty(dialog, "DateAndTime", DateTime.Now.AddSeconds(4));
+					dialog.DialogResult = DialogResult.OK;
+				});
+				App.Click(frmSchedules.Singleton, "tobSchedule_ButtonClick", "btnScheduleOnce");
+				return App.Solution.NextSchedule;
+			};
+			Schedule soon = scheduleSoon("Soon");
 			Assert.Equal("Soon", soon.ScheduleName);
 			Backup timed = NewBackup("btnNewFolderBackup", "frmFileBackup", delegate (Form dialog)
 			{
@@ -183,6 +237,24 @@ public class RunTests
 			Assert.Equal("a", File.ReadAllText(Path.Combine(RunFolder(timed), "Timed", "a.txt")));
 			WaitFor(() => !brataVo.talmeRen.frmExecuteSchedule.Singleton.Visible);
 			WaitFor(() => frmLogs.Singleton.lvLogs.Items.Cast<Log>().Any(log => File.ReadAllText(log.Path).Contains("Timed")));
+
+			// A run that fails (here no logs folder can be made) still ends: the window hides.
+			Form progress = brataVo.talmeRen.frmExecuteSchedule.Singleton;
+			int changes = 0;
+			progress.VisibleChanged += delegate { changes++; };
+			string logs = App.Solution.LogsFolder;
+			Directory.Move(logs, logs + ".away");
+			File.WriteAllText(logs, "");
+			try
+			{
+				scheduleSoon("Soon again");
+				WaitFor(() => changes == 2 && !progress.Visible);
+			}
+			finally
+			{
+				File.Delete(logs);
+				Directory.Move(logs + ".away", logs);
+			}
 		});
 	}
 

@@ -1,8 +1,11 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using brataVo.lorreTro;
+using brataVo.lorreTro.lanraNor;
 using brataVo.lorreTro.syraDex;
 using brataVo.lorreTro.syraDex.ulSchedule;
 using brataVo.talmeRen.lanraNor;
@@ -63,6 +66,33 @@ public class ScheduleTests
 			saved.ReadXml(Path.Combine(App.Folder, "BackupXML.xml"));
 			Assert.DoesNotContain(saved.SCHEDULE.Rows.Cast<BackupXML.SCHEDULERow>(), r => r.SC_Name.StartsWith("Kind "));
 			Assert.All(created, schedule => Assert.Null(solution.Schedules[schedule.ID]));
+		});
+	}
+
+	[Fact]
+	public void TheTimerWaitIsCappedForAFarRunAndStopsWithoutOne()
+	{
+		BackupSolution solution = App.Solution;
+		App.Run(delegate
+		{
+			ScheduleCollection schedules = solution.Schedules;
+			List<Schedule> all = new List<Schedule>();
+			IDictionaryEnumerator each = schedules.GetEnumerator();
+			while (each.MoveNext()) all.Add((Schedule)each.Value);
+			all.ForEach(schedules.Remove);
+			MonthPlusSchedule fifth = new MonthPlusSchedule(909, new TimeSpan(4, 8, 0, 0), "fifth", solution);
+			try
+			{
+				Assert.Equal(-1, schedules.GetNextTimeInMilli(DateTime.Now));
+				schedules.Add(fifth);
+				Assert.Equal(int.MaxValue, schedules.GetNextTimeInMilli(new DateTime(2024, 5, 6, 9, 0, 0)));
+			}
+			finally
+			{
+				schedules.Remove(fifth);
+				all.ForEach(schedules.Add);
+				schedules.GetNextTime(DateTime.Now);
+			}
 		});
 	}
 

@@ -120,7 +120,8 @@ namespace obrorio
 		/// <returns></returns>
 		public bool VerifyData()
 		{
-			if(!VerifyData(m_sSourceFilePath, Destination))
+			// A file missing on the disc, e.g. after a failed burn, did not verify.
+			if(!System.IO.File.Exists(Destination) || !VerifyData(m_sSourceFilePath, Destination))
 				return false;
 
 			return true;

@@ -234,7 +234,7 @@ namespace brataVo.lorreTro
 			}
 			set
 			{
-				talmeRen.frmBackupManage.Singleton.WorkingDirectory = value;
+				m_sLogsFolder = value;
 			}
 		}
 		#endregion

@@ -611,6 +611,8 @@ namespace brataVo.talmeRen
       // The timer is stopped first so it cannot fire again while the backup thread starts. It is
       // re-armed for the following schedule only after the current one has been captured.
       m_tTimer.Stop();
+      // No schedule is due when the wait was cut to the longest interval a timer takes.
+      if (m_sNextSchedule == null) { ResetTimer(); return; }
       frmExecuteSchedule.Singleton.Show();
       frmExecuteSchedule.Singleton.BringToFront();
       // Captured here because ResetTimer below replaces m_sNextSchedule with the schedule after
@@ -651,7 +653,7 @@ namespace brataVo.talmeRen
       if (iMilliseconds > 0)
       {
         m_tTimer.Interval = iMilliseconds;
-        m_sNextSchedule = m_bsBackup.NextSchedule;
+        m_sNextSchedule = iMilliseconds < int.MaxValue ? m_bsBackup.NextSchedule : null;
         m_tTimer.Start();
       }
       else

@@ -13,7 +13,7 @@ namespace brataVo.talmeRen
     {
       get
       {
-        if (m_Singleton == null)
+        if (m_Singleton == null || m_Singleton.IsDisposed)
           m_Singleton = new frmExecuteSchedule();
         return m_Singleton;
       }

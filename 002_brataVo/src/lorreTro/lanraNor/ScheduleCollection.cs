@@ -221,14 +221,15 @@ namespace brataVo.lorreTro.lanraNor
 		}
 
 		/// <summary>
-		/// Milliseconds from pdtNow to the next run; negative when no run is found because the
-		/// result is then MinValue, and the cast to int overflows for gaps beyond about 24.8 days.
+		/// Milliseconds from pdtNow to the next run; -1 when no run is found, and int.MaxValue
+		/// (about 24.8 days) for a later run, which is then looked for again at that time.
 		/// </summary>
 		public int GetNextTimeInMilli(DateTime pdtNow)
 		{
 			GetNextTime(pdtNow);
+			if (m_dtNextExecution == DateTime.MinValue) return -1;
 			TimeSpan ltsDifference = m_dtNextExecution - pdtNow;
-			int liDifMilliSecs = (int)ltsDifference.TotalMilliseconds;
+			int liDifMilliSecs = (int)Math.Min(ltsDifference.TotalMilliseconds, int.MaxValue);
 			return liDifMilliSecs;
 		}
 

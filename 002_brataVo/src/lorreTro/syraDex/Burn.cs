@@ -320,11 +320,16 @@ namespace brataVo.lorreTro.syraDex
 			m_fForm.BurnProgressVisible																	= true;
 			m_fForm.BurningEnabled																		= false;
 
-			// If no folder fitted, no burn starts and burning stays disabled on the form.
+			// If no folder fitted, no burn starts and the form is left ready to burn again.
 			if(m_fRoot.Folders.Count																		> 0)
 			{
 				m_ulR.RecorderNum																		= iRecorderIndex;
 				m_ulR.Burn(m_fRoot, "JALSATIA_BACKUP");
+			}
+			else
+			{
+				m_fForm.BurnProgressVisible																= false;
+				m_fForm.BurningEnabled																	= true;
 			}
 			
 			m_fForm.RefreshDestinations();
@@ -355,6 +360,8 @@ namespace brataVo.lorreTro.syraDex
 			{
 				sLastLine																				= l;
 			}
+			sr.Close();
+			fs.Close();
 			if(sLastLine																				== "")
 			{
 				VolMark																					= "1";
@@ -370,8 +377,6 @@ namespace brataVo.lorreTro.syraDex
 					}
 				}
 			}
-			sr.Close();
-			fs.Close();
 			return VolMark;
 		}
 		private bool IsServiceRunning()

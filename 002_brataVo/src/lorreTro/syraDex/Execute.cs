@@ -173,11 +173,17 @@ namespace brataVo.lorreTro.syraDex
 								b.UpdateProgress								+= new Backup.UpdateProgressEventHandler(UpdateProgress);
 								b.ByteTransfer									+= new Backup.ByteTransferEventHandler(ByteTransfer);
 								b.FileTransfer									+= new Backup.FileTransferEventHandler(FileTransfer);
-								b.Execute(dNow);
-								b.ShowDetailText								-= new Backup.ShowDetailTextEventHandler(ShowDetailText);
-								b.UpdateProgress								-= new Backup.UpdateProgressEventHandler(UpdateProgress);
-								b.ByteTransfer									-= new Backup.ByteTransferEventHandler(ByteTransfer);
-								b.FileTransfer									-= new Backup.FileTransferEventHandler(FileTransfer);
+								try
+								{
+									b.Execute(dNow);
+								}
+								finally
+								{
+									b.ShowDetailText							-= new Backup.ShowDetailTextEventHandler(ShowDetailText);
+									b.UpdateProgress							-= new Backup.UpdateProgressEventHandler(UpdateProgress);
+									b.ByteTransfer								-= new Backup.ByteTransferEventHandler(ByteTransfer);
+									b.FileTransfer								-= new Backup.FileTransferEventHandler(FileTransfer);
+								}
 								m_dBigProgress									= m_dOneBackup * (iBackupsExecuted + 1);
 								BackupProgress									= m_dBigProgress;
 								CurrentDetail									= "Backup " + b.Name + " finished";
@@ -197,6 +203,11 @@ namespace brataVo.lorreTro.syraDex
 			catch(Exception e)
 			{
 				Console.WriteLine(e.Message);
+				// A failed run is reported as such, not as a run without backups; a cancelled
+				// run is not a failure.
+				bNoBackups														= false;
+				if(!(e is ThreadAbortException))
+					MessageBox.Show("Execution of the selected backups failed: " + e.Message, "brataVos Manager", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			// Error logs collected during the run are mailed once and then cleared so the next run
 			// starts with an empty list.

@@ -90,30 +90,42 @@ namespace brataVo.lorreTro.syraDex
 						Backup backup											= (Backup)alBackupsInSchedule[i];
 						CurrentBackup											= backup.Name;
 						backup.UpdateProgress									+= new Backup.UpdateProgressEventHandler(UpdateProgress);
-						backup.Execute(dtNow);
-						backup.UpdateProgress									-= new Backup.UpdateProgressEventHandler(UpdateProgress);
+						try
+						{
+							backup.Execute(dtNow);
+						}
+						finally
+						{
+							backup.UpdateProgress								-= new Backup.UpdateProgressEventHandler(UpdateProgress);
+						}
 						m_dBigProgress											= m_dOneBackup * (i + 1);
 						BackupProgress											= m_dBigProgress;
 					}
 				}
 				BackupProgress													= 1.0;
 				BackupDetailProgress											= 1.0;
-				// The form is hidden and the icon reset only on success; after an exception they
-				// stay as they were.
-				m_fForm.Invoke(new MethodInvoker(m_fForm.Hide));
-				frmBackupManage.Singleton.SetNormalIcon();
 			}
 			catch(Exception e)
 			{
 				Console.WriteLine(e.Message);
+				// The failure shows on the Logs item, as a failed backup's error log does.
+				if(!(e is ThreadAbortException))
+					frmBackupManage.Singleton.BeginInvoke(new MethodInvoker(frmBackupManage.Singleton.SetErrorLogsIcons));
 			}
-			if(m_bsBackup.ErrorAttachment.Count								!= 0)
+			finally
 			{
-				SendMail();
-				m_bsBackup.ErrorAttachment.Clear();
+				// The form is hidden, the icon reset, the errors mailed and the busy flag cleared
+				// after a failed or cancelled run too. The windows are changed on their own thread,
+				// without waiting for it, as a cancel comes from that thread.
+				m_fForm.BeginInvoke(new MethodInvoker(m_fForm.Hide));
+				frmBackupManage.Singleton.BeginInvoke(new MethodInvoker(frmBackupManage.Singleton.SetNormalIcon));
+				if(m_bsBackup.ErrorAttachment.Count							!= 0)
+				{
+					SendMail();
+					m_bsBackup.ErrorAttachment.Clear();
+				}
+				m_bIsWorking													= false;
 			}
-			// The busy flag is cleared only here, so an aborted thread leaves IsWorking true.
-			m_bIsWorking														= false;
 		}
 		protected string GetTimeExtension(DateTime dtNow)
 		{
@@ -135,7 +147,7 @@ namespace brataVo.lorreTro.syraDex
 			m_tBackupExecution.Start();
 		}
 		/// <summary>
-		/// Aborts the worker without any cleanup; IsWorking stays true and the form is not hidden.
+		/// Aborts the worker; its finally block hides the form and clears IsWorking.
 		/// </summary>
 		public void Cancel()
 		{

@@ -48,6 +48,8 @@ namespace brataVo.lorreTro.syraDex
         
 		//This is used by FileDAO
 		public ArrayList m_alCopiedBackups = new ArrayList();
+        // The source files already copied, so a file matching two patterns is copied once.
+        private HashSet<string> m_hsCopied = new HashSet<string>();
         /// <summary>
         /// Declared but never invoked in this class; copied files are recorded in m_alCopiedBackups
         /// instead.
@@ -133,9 +135,8 @@ namespace brataVo.lorreTro.syraDex
                 UpdateProgress(0);
             m_dProgress = 0;
 
-            // Each pattern makes a full pass over the tree. A file matching two patterns is copied
-            // twice, listed twice in m_alCopiedBackups and counted twice in progress, which is why
-            // progress is capped at 1. pdtDate is not used here.
+            // Each pattern makes a full pass over the tree; a file matching two patterns is copied
+            // by the first pass only. pdtDate is not used here.
             for (int i = 0; i < psFileFilter.Length; i++)
                 Copy(new DirectoryInfo(m_sSource.Trim()), 
                         new DirectoryInfo(DestinationPath.Trim()), psFolderFilter, psFileFilter[i], Overwrite);
@@ -185,6 +186,8 @@ namespace brataVo.lorreTro.syraDex
 
             foreach (FileInfo ffile in fileInfo)
             {
+                if (!m_hsCopied.Add(ffile.FullName))
+                    continue;
                 if (ShowFileName != null)
                     ShowFileName(ffile.FullName);
 
@@ -200,9 +203,9 @@ namespace brataVo.lorreTro.syraDex
                     ByteTransfer(ffile.Length, ffile.Length);
 
                 // Example: a 250-byte file out of 1000 total bytes adds 0.25. If the total is 0,
-                // the division gives infinity or NaN; infinity is capped to 1 by the check below,
-                // but NaN is not.
-                m_dProgress += (double)ffile.Length / ((double)m_lSizeOfAllFiles);
+                // every file is empty and adds nothing.
+                if (m_lSizeOfAllFiles > 0)
+                    m_dProgress += (double)ffile.Length / ((double)m_lSizeOfAllFiles);
                 if (m_dProgress > 1) 
                     m_dProgress = 1;
 

@@ -50,6 +50,8 @@ namespace brataVo.lorreTro.syraDex
 		
         //This is used by the FileDAO to update the db last update information
 		public ArrayList m_alZippedFiles = new ArrayList(); 
+		// The source files already zipped, so a file matching two patterns is added once.
+		private System.Collections.Generic.HashSet<string> m_hsZipped = new System.Collections.Generic.HashSet<string>();
 		
 		#endregion
 
@@ -90,12 +92,12 @@ namespace brataVo.lorreTro.syraDex
             
 				for (int i = 0; i < fileInfList.Length; i++)
 				{
-					if (!bArchiveFilesOnly || IsArchive(fileInfList[i].FullName))
+					if ((!bArchiveFilesOnly || IsArchive(fileInfList[i].FullName)) && m_hsZipped.Add(fileInfList[i].FullName))
 					{
 						// The next value is set before AddFileRelative so that progress callbacks
-						// during the add interpolate toward it. If m_lFilesSize is 0, this gives
-						// infinity or NaN.
-						m_dNextProgress = m_dProgress + ((double)fileInfList[i].Length) / ((double)m_lFilesSize);
+						// during the add interpolate toward it. If m_lFilesSize is 0, every file is
+						// empty and adds nothing.
+						m_dNextProgress = m_dProgress + (m_lFilesSize > 0 ? ((double)fileInfList[i].Length) / ((double)m_lFilesSize) : 0);
 
 						if (ShowFileName != null)
 							ShowFileName(fileInfList[i].FullName);
@@ -210,24 +212,30 @@ namespace brataVo.lorreTro.syraDex
             if (FileTransfer != null)
                 m_zip.FileTransfer += new Zip.FileTransferEventHandler(FileTransfer);
 			m_zip.CreateZipFile(sDestinationFolderFullName, sZipFileName);
-			// The size must be measured before any file is added, because adding files in
-			// archive-only mode clears the archive flags that the measurement reads.
-			m_lFilesSize = GetFolderRecurseSize(sRootFolderPath, bArchiveFilesOnly, sRootFolderPath);
-			m_dProgress = 0;
-			
-			//Phase 2 - Add the actual source files to the archive
-			if (sFileFilter == null)
-				AddFolderRecurse(sRootFolderPath, "*.*", bArchiveFilesOnly, sRootFolderPath, sZipFullName);
-			else
+			try
 			{
-				// Each pattern makes a full pass. With archive-only mode, the first pass clears
-				// the flags, so later patterns skip files already cleared.
-				for (int i = 0; i < sFileFilter.Length; i++)
-					AddFolderRecurse(sRootFolderPath, sFileFilter[i], bArchiveFilesOnly, sRootFolderPath, sZipFullName);
-			}
+				// The size must be measured before any file is added, because adding files in
+				// archive-only mode clears the archive flags that the measurement reads.
+				m_lFilesSize = GetFolderRecurseSize(sRootFolderPath, bArchiveFilesOnly, sRootFolderPath);
+				m_dProgress = 0;
 
-			//Final phase - Finalization (clearing)
-			m_zip.Finish();
+				//Phase 2 - Add the actual source files to the archive
+				if (sFileFilter == null)
+					AddFolderRecurse(sRootFolderPath, "*.*", bArchiveFilesOnly, sRootFolderPath, sZipFullName);
+				else
+				{
+					// Each pattern makes a full pass; a file matching two patterns is added by the
+					// first pass only.
+					for (int i = 0; i < sFileFilter.Length; i++)
+						AddFolderRecurse(sRootFolderPath, sFileFilter[i], bArchiveFilesOnly, sRootFolderPath, sZipFullName);
+				}
+			}
+			finally
+			{
+				//Final phase - Finalization (clearing), also after a failed add, so the zip file
+				// is closed
+				m_zip.Finish();
+			}
 			if (UpdateProgress != null)
                 UpdateProgress(1);
         }

@@ -77,9 +77,9 @@ namespace brataVo.lorreTro.syraDex
                     string sDate2=null;
 					
 					//scanning for a CD with the specified date
-                    GetDatBetween(sStartFinishDates, ref sDate1, ref sDate2);
                     try
                     {
+                          GetDatBetween(sStartFinishDates, ref sDate1, ref sDate2);
                           // Dates are compared as yyyymmdd integers, so numeric order matches date
                           // order. Example: 20050310 lies in 20050301..20050331. Lines that fail
                           // to parse are skipped silently.
@@ -235,8 +235,8 @@ namespace brataVo.lorreTro.syraDex
             //string '...#s# startdate #/s...#s# enddate #/s...'
         {
             int iStartPos = sFileRow.IndexOf(" ");
-            // Assumes each date is exactly 8 characters following a space; shorter lines throw
-            // before the try block, which does not cover this call.
+            // Assumes each date is exactly 8 characters following a space; shorter lines throw,
+            // and the caller skips them.
             sFirst = sFileRow.Substring(iStartPos + 1, 8);
 
             int iSecodnPos = sFileRow.LastIndexOf(" ");

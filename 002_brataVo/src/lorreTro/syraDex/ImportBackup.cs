@@ -95,6 +95,8 @@ namespace brataVo.lorreTro.syraDex
 			string sFinalRow = "";
 			while ((sRow = sr.ReadLine()) != null)
 				sFinalRow = sRow;
+			sr.Close();
+			fs.Close();
 			// An empty file, or one whose last line is blank, gives mark "1".
 			if (sFinalRow == "")
 				sMark = "1";
@@ -106,9 +108,6 @@ namespace brataVo.lorreTro.syraDex
 				if (iSpaceIndex != -1)
 					sMark = Convert.ToInt32(sFinalRow.Substring(0, iSpaceIndex)).ToString();
 			}
-
-			sr.Close();
-			fs.Close();
 
 			return sMark;
 		}

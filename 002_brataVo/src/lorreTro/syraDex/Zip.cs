@@ -108,37 +108,41 @@ namespace brataVo.lorreTro.syraDex
 
 			FileStream fs = File.OpenRead(sFileFullPath);
 
-			
-			// The whole file is buffered in memory at once, so memory use grows with file size and
-			// a file beyond array limits cannot be added.
-			byte[] by = new byte[fs.Length];
-			ZipEntry zeEntry = new ZipEntry(sZipFileName);
-			m_zosZIP.PutNextEntry(zeEntry);
-			const int PACK = 100000;
-
-			for (int i = 0; i < by.Length; i += PACK)
+			try
 			{
-				int iBytesToRead = PACK;
-				if (i + iBytesToRead > by.Length)
-					iBytesToRead = by.Length - i;
+				// The file is read one chunk at a time, so memory use does not grow with its size.
+				long lLength = fs.Length;
+				const int PACK = 100000;
+				byte[] by = new byte[PACK];
+				ZipEntry zeEntry = new ZipEntry(sZipFileName);
+				m_zosZIP.PutNextEntry(zeEntry);
 
-				// The return value of Read is ignored; each chunk assumes the full requested count
-				// was read.
-				fs.Read(by, i, iBytesToRead);				
-				long lLenghtBeforeWrite = m_zosZIP.Length;
-				m_zosZIP.Write(by, i, iBytesToRead);
-				// The difference in output length is the compressed bytes for this chunk, possibly
-				// zero while the deflater buffers.
-				long liBytesWritted = m_zosZIP.Length - lLenghtBeforeWrite;
+				for (long i = 0; i < lLength; i += PACK)
+				{
+					int iBytesToRead = PACK;
+					if (i + iBytesToRead > lLength)
+						iBytesToRead = (int)(lLength - i);
 
-				if (this.ByteTransfer != null)
-					this.ByteTransfer(iBytesToRead, liBytesWritted);
+					// The return value of Read is ignored; each chunk assumes the full requested
+					// count was read.
+					fs.Read(by, 0, iBytesToRead);				
+					long lLenghtBeforeWrite = m_zosZIP.Length;
+					m_zosZIP.Write(by, 0, iBytesToRead);
+					// The difference in output length is the compressed bytes for this chunk,
+					// possibly zero while the deflater buffers.
+					long liBytesWritted = m_zosZIP.Length - lLenghtBeforeWrite;
 
-				if (this.UpdateProgress != null)
-					this.UpdateProgress((double)(i + iBytesToRead)/(double)by.Length);
+					if (this.ByteTransfer != null)
+						this.ByteTransfer(iBytesToRead, liBytesWritted);
+
+					if (this.UpdateProgress != null)
+						this.UpdateProgress((double)(i + iBytesToRead)/(double)lLength);
+				}
 			}
-			
-			fs.Close();
+			finally
+			{
+				fs.Close();
+			}
 			if (this.FileTransfer != null)
 				this.FileTransfer(1, 0);
 

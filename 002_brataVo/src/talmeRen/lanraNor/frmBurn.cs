@@ -534,7 +534,10 @@ namespace brataVo.talmeRen.lanraNor {
         public void BurnComplete(int status, bool pbVerifyData,
                                                 ArrayList palLog, obrorio.Record pulRecord) {
             if ( pbVerifyData) {
-                MessageBox.Show("Burn with verify written data complete successfuly.", "Burn and verify complete success", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                if ( status == 0)
+                    MessageBox.Show("Burn with verify written data complete successfuly.", "Burn and verify complete success", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                else
+                    MessageBox.Show("Burn complete fail!", "Burn complete fail", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 bSaveLog.Visible = true;
                 ShowCDMarkLayout(true);
             }
@@ -625,7 +628,8 @@ namespace brataVo.talmeRen.lanraNor {
             else return "";
         }
         public void SelectDestination(string sNodeText) {
-            tvDestinations.SelectedNode = new TreeNode(sNodeText);
+            foreach (TreeNode tnNode in tvDestinations.Nodes)
+                if (tnNode.Text == sNodeText) tvDestinations.SelectedNode = tnNode;
             tvDestinations.Focus();
             tvDestinations.Refresh();
         }
@@ -777,11 +781,15 @@ namespace brataVo.talmeRen.lanraNor {
         private void bSaveLog_Click(object sender, System.EventArgs e) {
             if (saveLog.ShowDialog() != DialogResult.OK) return;
             string SaveLogFileName = saveLog.FileName.ToString();
-            FileStream fs = new FileStream(SaveLogFileName, FileMode.OpenOrCreate, FileAccess.ReadWrite);
+            FileStream fs = new FileStream(SaveLogFileName, FileMode.Create, FileAccess.ReadWrite);
             StreamWriter sw = new StreamWriter(fs);
-            SetLogFileText(sw);												// Write obj values in log file
-            EnterArrToLogFile(alLogFile, sw);
-            sw.Close(); fs.Close();
+            try {
+                SetLogFileText(sw);											// Write obj values in log file
+                EnterArrToLogFile(alLogFile, sw);
+            }
+            finally {
+                sw.Close(); fs.Close();
+            }
         }
         // Write in log file and list
         private void EnterArrToLogFile(ArrayList pal, StreamWriter sw) {

@@ -195,18 +195,18 @@ namespace  brataVo.talmeRen.lanraNor
         }
 
         [DllImport("kernel32.dll")]
-        public static extern long GetDriveType(string driveLetter);
+        public static extern int GetDriveType(string driveLetter);
 
         [DllImport("kernel32.dll")]
-        public static extern long GetVolumeInformation(
+        public static extern int GetVolumeInformation(
             string strPathName,        
             StringBuilder strVolumeNameBuffer,     
-            long            lngVolumeNameSize,     
-            long            lngVolumeSerialNumber, 
-            long            lngMaximumComponentLength,
-            long            lngFileSystemFlags,    
+            int             lngVolumeNameSize,     
+            out int         lngVolumeSerialNumber, 
+            out int         lngMaximumComponentLength,
+            out int         lngFileSystemFlags,    
             StringBuilder strFileSystemNameBuffer, 
-            long            lngFileSystemNameSize  
+            int             lngFileSystemNameSize  
             );
 
 
@@ -452,15 +452,17 @@ namespace  brataVo.talmeRen.lanraNor
             string drvLetter = ((DriveInfo)availableDrives[e.Index]).Letter;
             string drvName = ((DriveInfo)availableDrives[e.Index]).Name;
             string text=drvName +drvLetter;
-            int icon = 0;
+            int icon = ((DriveInfo)availableDrives[e.Index]).Icon;
 
-            bmpGraphics.FillRectangle(new SolidBrush(e.BackColor), new Rectangle(0,0,bmp.Width,bmp.Height));
+            using (Brush brBack = new SolidBrush(e.BackColor)) bmpGraphics.FillRectangle(brBack, new Rectangle(0,0,bmp.Width,bmp.Height));
             // The text starts 28 pixels in, to the right of the 16-pixel icon drawn at 6, and is
             // centred vertically. A 15-pixel row with a 13-pixel font gives y = 1.
-            bmpGraphics.DrawString(text,e.Font,
-                new SolidBrush(e.ForeColor),new Point(0 + 28 + extraSpace,(bmp.Height - e.Font.Height)/2));
+            using (Brush brFore = new SolidBrush(e.ForeColor)) bmpGraphics.DrawString(text,e.Font,
+                brFore,new Point(0 + 28 + extraSpace,(bmp.Height - e.Font.Height)/2));
             bmpGraphics.DrawImage(imageList1.Images[icon],new Rectangle(new Point(0 + 6 + extraSpace,0),new Size(16,16)));
             e.Graphics.DrawImage(bmp,e.Bounds.X,e.Bounds.Y);
+            bmpGraphics.Dispose();
+            bmp.Dispose();
         }
     
         /*adds the CD drive information to the 
@@ -493,26 +495,25 @@ namespace  brataVo.talmeRen.lanraNor
     
         public int getDriveType(string drive) 
         {
-            // The masks are tested in this order and the first match wins, because one raw value
-            // can pass several of them. For example, raw 3 fails the CD test (3 & 5 = 1) and
-            // passes the fixed test (3 & 3 = 3).
-            if((GetDriveType(drive)&(DRIVE_CDROM)) ==DRIVE_CDROM) 
+            // The raw value is one of the types, not a set of flags, so each is compared whole;
+            // a RAM disk (6) is not taken for a removable drive (6 & 2 = 2).
+            if(GetDriveType(drive) ==DRIVE_CDROM) 
             {
                 return DRIVE_CDROM;
             }
-            else if((GetDriveType(drive)&(DRIVE_FIXED))==DRIVE_FIXED) 
+            else if(GetDriveType(drive)==DRIVE_FIXED) 
             {
                 return DRIVE_FIXED;
             }
-            else if((GetDriveType(drive)&(DRIVE_REMOVABLE))==DRIVE_REMOVABLE) 
+            else if(GetDriveType(drive)==DRIVE_REMOVABLE) 
             {
                 return DRIVE_REMOVABLE;
             }
-            else if((GetDriveType(drive)&(DRIVE_REMOTE))==DRIVE_REMOTE) 
+            else if(GetDriveType(drive)==DRIVE_REMOTE) 
             {
                 return DRIVE_REMOTE;
             }
-            else if((GetDriveType(drive)&(DRIVE_RAMDISK))==DRIVE_RAMDISK) 
+            else if(GetDriveType(drive)==DRIVE_RAMDISK) 
             {
                 return DRIVE_RAMDISK;
             }
@@ -522,15 +523,15 @@ namespace  brataVo.talmeRen.lanraNor
         public string GetDriveName(string drive) 
         {
             StringBuilder VolBuffer=new StringBuilder(256);
-            long serialNum =0;
-            long maxNameLen=0;
-            long volFlags=0;
+            int serialNum =0;
+            int maxNameLen=0;
+            int volFlags=0;
             StringBuilder sysBuffer=new StringBuilder(256);
             long result=0;
             // A nonzero result means the call succeeded. On failure the name is empty, and Name
             // falls back to a label chosen by drive type.
             result = GetVolumeInformation(drive, VolBuffer, 256
-                    , serialNum, maxNameLen, volFlags,
+                    , out serialNum, out maxNameLen, out volFlags,
                         sysBuffer, 256);
             if(result!=0) 
             {

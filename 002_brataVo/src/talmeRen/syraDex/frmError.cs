@@ -183,7 +183,7 @@ namespace brataVo.talmeRen.syraDex
 			this.Controls.Add(this.bOK);
 			this.Controls.Add(this.grpError);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
-			this.Name = "frmError";
+			base.Name = "frmError";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Error File Properties";

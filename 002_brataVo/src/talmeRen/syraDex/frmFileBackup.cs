@@ -601,7 +601,7 @@ namespace brataVo.talmeRen.syraDex
 			this.Controls.Add(this.btnCancelFileBackup);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
-			this.Name = "frmFileBackup";
+			base.Name = "frmFileBackup";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "File Backup";

@@ -386,7 +386,7 @@ namespace brataVo.talmeRen.syraDex
             this.Controls.Add(this.bFileTypeCancel);
             this.Controls.Add(this.bFileTypeOK);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
-            this.Name = "frmFileType";
+            base.Name = "frmFileType";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "File Types";

@@ -229,7 +229,7 @@ namespace brataVo.talmeRen.syraDex
             this.Controls.Add(this.grpLog);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
-            this.Name = "frmLog";
+            base.Name = "frmLog";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Log File Properties";

@@ -510,7 +510,7 @@ namespace brataVo.talmeRen.syraDex
 			this.Controls.Add(this.bCancel);
 			this.Controls.Add(this.bOK);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-			this.Name = "frmOracleDBBackup";
+			base.Name = "frmOracleDBBackup";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Database Backup - ORACLE";

@@ -59,8 +59,8 @@ namespace brataVo.talmeRen.syraDex
 		}
 		
 		/// <summary>
-		/// This hides Form.Name, so every this.Name inside the class, including the designer's,
-		/// reads and writes the backup-name box.
+		/// This hides Form.Name, so every this.Name inside the class reads and writes the
+		/// backup-name box; the designer sets the form's own name through base.Name.
 		/// </summary>
 		public string Name
 		{
@@ -382,6 +382,7 @@ namespace brataVo.talmeRen.syraDex
 			this.tbSQLDB.TabIndex = 3;
 			this.tbSQLDB.Text = "SQL Server Database";
 			this.tbSQLDB.TextChanged += new System.EventHandler(this.tbUsernameOrDatabaseChanged);
+			this.tbSQLBackupName.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbSQLBackupName_KeyPress);
 			// 
 			// tbDestinationSQL
 			// 
@@ -577,7 +578,7 @@ namespace brataVo.talmeRen.syraDex
 			this.Controls.Add(this.bOKSQL);
 			this.Controls.Add(this.grpOracleDestination);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
-			this.Name = "frmSQLDBBackup";
+			base.Name = "frmSQLDBBackup";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Database Backup - SQL Server";
@@ -611,12 +612,19 @@ namespace brataVo.talmeRen.syraDex
 			tbSQLUser.SelectAll();
 		}
 
+		private void tbSQLBackupName_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
+		{
+			// Typing in the name box marks the name as the user's own, which stops auto-generation
+			// unless the box is later emptied.
+			m_bBackupNameChanged = true;
+		}
+
 		private void tbUsernameOrDatabaseChanged(object sender, System.EventArgs e)
 		{
 			// The flag starts true, so a name is generated only when the box is empty. After that
-			// it stays false until the dialog closes with OK while visible, so every later
-			// username or database edit overwrites the name, even one typed by hand. For example,
-			// user "sa" and database "Sales" give "SQL Server backup (sa@Sales)".
+			// it stays false until the user types a name or the dialog closes with OK while
+			// visible. For example, user "sa" and database "Sales" give
+			// "SQL Server backup (sa@Sales)".
 			if( !m_bBackupNameChanged || Name == "" )
 			{
 				Name = "SQL Server backup (" + Username + "@" + Database + ")";

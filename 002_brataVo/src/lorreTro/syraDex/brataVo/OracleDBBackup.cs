@@ -201,10 +201,12 @@ namespace brataVo.lorreTro.syraDex.brataVo
 						prMyProcess.Start();
 						//Send null input so Exe doesn't wait for user answers
 						prMyProcess.StandardInput.Close();
+						// Stdout is read in the background and dropped, so the tool cannot block on it.
+						prMyProcess.BeginOutputReadLine();
 						//Read output from process:
 						sProcessOutPut=prMyProcess.StandardError.ReadToEnd();
 						// Stderr is read to the end before WaitForExit; waiting first could stall
-						// if the tool fills the pipe. Stdout is redirected but never read.
+						// if the tool fills the pipe.
 						prMyProcess.WaitForExit();
 						iExitCode=prMyProcess.ExitCode;
 					}

@@ -170,9 +170,8 @@ namespace brataVo.lorreTro.syraDex.brataVo
 			
 				Directory.CreateDirectory(sBackupFolder);
 
-				// The backup folder is quoted because it comes from Destination and Name and may
-				// contain spaces.
-				sParameters = string.Format("-D {0} -U {1} -P {2} -BkUpDB \"{3}\" -BkUpMedia DISK",
+				// The database and the backup folder are quoted because they may contain spaces.
+				sParameters = string.Format("-D \"{0}\" -U {1} -P {2} -BkUpDB \"{3}\" -BkUpMedia DISK",
 													Database,
 													Username,
 													Password,

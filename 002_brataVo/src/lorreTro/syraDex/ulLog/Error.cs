@@ -36,13 +36,15 @@ namespace brataVo.lorreTro.syraDex.ulLog
             try
             {
                 m_fForm.Name = this.Name;
-                // Time and Date are stored as text. If they do not parse, the rest of this block
-                // is skipped.
+                // Time and Date are stored as text. If they do not parse, the text is shown as
+                // it is.
                 m_fForm.Time = Convert.ToDateTime(Time).ToLongTimeString();
                 m_fForm.Date = Convert.ToDateTime(Date).ToShortDateString();
             }
             catch (System.Exception exp)
             {
+                m_fForm.Time = Time;
+                m_fForm.Date = Date;
 
             }
         }
