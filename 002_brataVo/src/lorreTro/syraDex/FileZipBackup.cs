@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Windows.Forms;
@@ -51,7 +52,7 @@ namespace brataVo.lorreTro.syraDex
         //This is used by the FileDAO to update the db last update information
 		public ArrayList m_alZippedFiles = new ArrayList(); 
 		// The source files already zipped, so a file matching two patterns is added once.
-		private System.Collections.Generic.HashSet<string> m_hsZipped = new System.Collections.Generic.HashSet<string>();
+		private HashSet<string> m_hsZipped = new HashSet<string>();
 		
 		#endregion
 
