@@ -64,7 +64,7 @@ namespace ImageComboBox
 						pd = TypeDescriptor.GetProperties(item).Find(field, true);
 						
 					if ( pd!=null )
-						item = (object)pd.GetValue(item);
+						item = pd.GetValue(item);
 				}
 				catch( Exception )
 				{
@@ -110,10 +110,10 @@ namespace ImageComboBox
 			if( this.ImageList!=null && imgIndex>=0 &&
 				imgIndex<this.ImageList.Images.Count)
 			{
-				Image res = (Image)this.ImageList.Images[imgIndex];
+				Image image = this.ImageList.Images[imgIndex];
 				// The picture is scaled to a square one pixel shorter than the row, e.g. a
 				// 16-pixel row gives a 15x15 image.
-				Bitmap bmp = new Bitmap(res, e.Bounds.Height-1, e.Bounds.Height-1);
+				Bitmap bmp = new Bitmap(image, e.Bounds.Height-1, e.Bounds.Height-1);
 	
 				int height=bmp.Height, width=bmp.Width;
 	
