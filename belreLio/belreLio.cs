@@ -72,7 +72,6 @@ namespace belreLio
 
 		private void MaskExtension(KeyPressEventArgs e)
 		{
-			string sMaskedFormat = this.Text;
 			char cLast = ' ';
 
 			// Check if you are in edit mode or you are typing at the end of the string
@@ -80,7 +79,7 @@ namespace belreLio
 			{
 				if (this.Text.Length == 0)
 				{
-					if (IsCorrectFirstFormatChar(e.KeyChar) || e.KeyChar == 8)
+					if (IsCorrectFirstFormatChar(e.KeyChar) || e.KeyChar == (char)Keys.Back)
 						NoError(e);
 					else
 						ShowError(e);
@@ -145,7 +144,7 @@ namespace belreLio
 				// Observe the behavior after a letter
 				else if (IsLetterOrDigit(cLast))
 				{
-					if (IsCorectCharacterOnEditMode(e.KeyChar))
+					if (IsCorrectCharacterOnEditMode(e.KeyChar))
 						NoError(e);
 					else
 						ShowError(e);
@@ -170,7 +169,7 @@ namespace belreLio
 
 		private bool IsCorrectCharacterAfterPointOnEditMode(char cTestedChar)
 		{
-			if (cTestedChar == 8)
+			if (cTestedChar == (char)Keys.Back)
 				return true;
 
 			if (IsLetterOrDigit(cTestedChar) && this.Text[SelectionStart] != '*')
@@ -181,9 +180,9 @@ namespace belreLio
 		}
 
 
-		private bool IsCorectCharacterOnEditMode(char cTestedChar)
+		private bool IsCorrectCharacterOnEditMode(char cTestedChar)
 		{
-			if (IsLetterOrDigit(cTestedChar) || cTestedChar ==8)
+			if (IsLetterOrDigit(cTestedChar) || cTestedChar ==(char)Keys.Back)
 				return true;
 			else
 				return false;
@@ -191,7 +190,7 @@ namespace belreLio
 
 		private bool IsCorrectFirstFormatChar(char cTestedChar)
 		{
-			if (cTestedChar == '*' || cTestedChar == 8)
+			if (cTestedChar == '*' || cTestedChar == (char)Keys.Back)
 				return true;
 			else
 				return false;
@@ -204,7 +203,7 @@ namespace belreLio
 			if (iCurrentCursorPosition == 1)
 			{
 				// Verifies if after '*' character we'll have a '.' or a backspace
-				if (cTestedChar == cPoint || cTestedChar == 8)  
+				if (cTestedChar == cPoint || cTestedChar == (char)Keys.Back)  
 					return true;
 			}
 			else
@@ -212,11 +211,11 @@ namespace belreLio
 				// Verifies if we'll get the correct format type with the inserted "*." characters
 				if (this.Text[iCurrentCursorPosition-2] == '.')
 				{
-					if (cTestedChar == cSemiColon || cTestedChar == 8)
+					if (cTestedChar == cSemiColon || cTestedChar == (char)Keys.Back)
 						return true;
 				}
 				else if (this.Text[iCurrentCursorPosition-2] == ';')
-					if (cTestedChar == cPoint || cTestedChar == 8)
+					if (cTestedChar == cPoint || cTestedChar == (char)Keys.Back)
 						return true;
 			}
 			return false;
@@ -226,7 +225,7 @@ namespace belreLio
 
 		private bool IsCorrectCharAfterPoint(char cTestedChar)
 		{
-			if (IsLetterOrDigit(cTestedChar) || cTestedChar == '*' || cTestedChar == 8)
+			if (IsLetterOrDigit(cTestedChar) || cTestedChar == '*' || cTestedChar == (char)Keys.Back)
 				return true;
 			else
 				return false;
@@ -234,7 +233,7 @@ namespace belreLio
 
 		private bool IsCorrectCharAfterSemiColon(char cTestedChar)
 		{
-			if (cTestedChar == '*' || cTestedChar == 8)
+			if (cTestedChar == '*' || cTestedChar == (char)Keys.Back)
 				return true;
 			else
 				return false;
@@ -242,7 +241,7 @@ namespace belreLio
 
 		private bool IsCorrectCharAfterLetter(char cTestedChar)
 		{
-			if (IsLetterOrDigit(cTestedChar) || cTestedChar == cSemiColon || cTestedChar == 8)
+			if (IsLetterOrDigit(cTestedChar) || cTestedChar == cSemiColon || cTestedChar == (char)Keys.Back)
 				return true;
 			else 
 				return false;
@@ -286,18 +285,15 @@ namespace belreLio
 
 		private void OnKeyPress(object sender, KeyPressEventArgs e)
 		{
-			// The handler is attached only to this control's own KeyPress, so the sender is always
-			// a belreLio and the cast holds.
-			belreLio controlToEdit = (belreLio) sender;
 			// With ExtensionOnly on the key must fit the extension mask, otherwise it must be a
 			// character allowed in a file type name.
-			if (controlToEdit.m_ExtensionOnly)
+			if (m_ExtensionOnly)
 			{
-				controlToEdit.MaskExtension(e);
+				MaskExtension(e);
 			}
 			else
 			{
-				controlToEdit.IsCorrectCharacter(e);
+				IsCorrectCharacter(e);
 			}
 		}
 	}
