@@ -3,7 +3,7 @@ using System.IO;
 
 namespace obrorio
 {
-	public class File:ulEntity
+	public class File:Entity
 	{
 		public delegate void VerifyProgressEventHandler(double pdProgress, File pfFile);
 		private string	m_sName;

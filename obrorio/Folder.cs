@@ -8,7 +8,7 @@ namespace obrorio
 {
 
 
-	public class Folder:ulEntity
+	public class Folder:Entity
 	{
 		public delegate void OnVerifyCompleteEventHandler(ArrayList palBadFiles);
 		public delegate void VerifyChildProgressEventHandler(double pdProgress, string psName);
@@ -257,19 +257,19 @@ namespace obrorio
 			string[] sFiles=System.IO.Directory.GetFiles(sPath);
 			foreach(string sFile in sFiles)
 			{
-				File ulfFile = new File();
-				ulfFile.SourceFilePath = sFile;
-				ulfFile.Name = System.IO.Path.GetFileName(sFile);
-				ulfFile.EntryTime = System.IO.Directory.GetLastWriteTime(sFile);
-				AddFile(ulfFile);
+				File oFile = new File();
+				oFile.SourceFilePath = sFile;
+				oFile.Name = System.IO.Path.GetFileName(sFile);
+				oFile.EntryTime = System.IO.Directory.GetLastWriteTime(sFile);
+				AddFile(oFile);
 			}
 
 		}
 
-		public void AddFile(File pulFile)
+		public void AddFile(File pFile)
 		{
-			m_alFiles.Add(pulFile);
-			pulFile.Parent = this;
+			m_alFiles.Add(pFile);
+			pFile.Parent = this;
 			ResetSize();
 		}
 		public void AddFolder(Folder pFolder)

@@ -56,7 +56,7 @@ namespace obrorio
 		
 		public bool CanRefreshRecorders()
 		{
-			if( !ulIMAPI.IsStarted() )
+			if( !IMAPI.IsStarted() )
 				return false;
 
 			return true;
@@ -64,7 +64,7 @@ namespace obrorio
 
 		public bool CanBurn()
 		{
-			if( !ulIMAPI.IsStarted() )
+			if( !IMAPI.IsStarted() )
 				return false;
 
 			return true;
@@ -72,13 +72,13 @@ namespace obrorio
 
 		public bool EnableRecordersRefresh()
 		{
-			ulIMAPI.StartIMAPI();
+			IMAPI.StartIMAPI();
 			return CanRefreshRecorders();
 		}
 		
 		public bool EnableBurn()
 		{
-			ulIMAPI.StartIMAPI();
+			IMAPI.StartIMAPI();
 			return CanBurn();
 		}
 
@@ -88,8 +88,8 @@ namespace obrorio
 			{
 				// RestartIMAPI is tried only when a plain start fails; Init continues either way
 				// and any exception is only written to the console.
-				if( !ulIMAPI.StartIMAPI() )
-					ulIMAPI.RestartIMAPI();
+				if( !IMAPI.StartIMAPI() )
+					IMAPI.RestartIMAPI();
 
 				m_XPBurnCD = new XPBurnCD();
 				m_XPBurnCD.AddProgress +=new NotifyCDProgress(m_XPBurnCD_AddProgress);

@@ -3,14 +3,14 @@ namespace obrorio
 	/// <summary>
 	/// Summary description for Entity.
 	/// </summary>
-	public abstract class ulEntity
+	public abstract class Entity
 	{
 		/// <summary>
 		/// Each concrete entity keeps its own backing field for the name.
 		/// </summary>
 		public abstract string Name{get; set;}
 
-		public ulEntity()
+		public Entity()
 		{}
 	}
 }

@@ -7,7 +7,7 @@ namespace obrorio
 	/// <summary>
 	/// Summary description for IMAPI.
 	/// </summary>
-	public class ulIMAPI
+	public class IMAPI
 	{
 		public static bool StartIMAPI()
 		{
