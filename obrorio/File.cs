@@ -147,8 +147,8 @@ namespace obrorio
 			System.IO.FileStream fsDest = new System.IO.FileStream(sDestFilePath,FileMode.Open,FileAccess.Read);
 			System.IO.StreamReader trDest = new StreamReader(fsDest, System.Text.Encoding.GetEncoding(28591), false);
 
-			char[] pServerBuff = new char[m_iVerifyBlockSize];
-			char[] pClientBuff = new char[m_iVerifyBlockSize];
+			char[] pSourceBuff = new char[m_iVerifyBlockSize];
+			char[] pDestBuff = new char[m_iVerifyBlockSize];
 
 			int iBlockReadedS=0;
 			int iBlockReadedD=0;
@@ -159,15 +159,15 @@ namespace obrorio
 			// source returns zero characters at end of file.
 			do
 			{
-				iBlockReadedS = trSource.ReadBlock(pServerBuff, 0, m_iVerifyBlockSize);
-				iBlockReadedD = trDest.ReadBlock(pClientBuff, 0, m_iVerifyBlockSize);
+				iBlockReadedS = trSource.ReadBlock(pSourceBuff, 0, m_iVerifyBlockSize);
+				iBlockReadedD = trDest.ReadBlock(pDestBuff, 0, m_iVerifyBlockSize);
 				iSourceChars += iBlockReadedS;
 
 				if(VerifyProgress!=null)
 					VerifyProgress(Size > 0 ? (double)iSourceChars/Size : 1, this);
 
 				// if Blocks are not of the same Length or they are not the same bytes at all
-				bReadLoop = (iBlockReadedS == iBlockReadedD && IsSameBuffer(pServerBuff, pClientBuff));
+				bReadLoop = (iBlockReadedS == iBlockReadedD && IsSameBuffer(pSourceBuff, pDestBuff));
 			}
 			while(bReadLoop && ( iBlockReadedS != 0 ));
 			

@@ -139,7 +139,7 @@ namespace obrorio
 				ArrayList lstFolderBadFiles = f.VerifyDataSingleThread();
 				// Each child adds its share of the whole. With a total of 100 bytes and a 30-byte
 				// subfolder, the base advances by 0.3.
-				m_dVerifyPrevProgress += (double)f.Size / (double)Size;
+				m_dVerifyPrevProgress += (double)f.Size / Size;
 				if(lstFolderBadFiles!=null)
 					badFiles.AddRange(lstFolderBadFiles);
 			}
@@ -151,7 +151,7 @@ namespace obrorio
 				f.VerifyProgress = new File.VerifyProgressEventHandler(OnFileVerify);
 				if(!f.VerifyData())
 					badFiles.Add(f);
-				m_dVerifyPrevProgress += (double)f.Size / (double)Size;
+				m_dVerifyPrevProgress += (double)f.Size / Size;
 				if(VerifyProgress!=null)
 					VerifyProgress(m_dVerifyPrevProgress, Size);
 				if(VerifyChildProgress!=null)
@@ -171,7 +171,7 @@ namespace obrorio
 		{
 			// The child's progress is scaled by its share of this folder. At the 0.3 base, a
 			// 20-byte child at 50% reports 0.3 + 0.2*0.5 = 0.4.
-			double dPart = (double)plSize / (double)Size;
+			double dPart = (double)plSize / Size;
 			if(VerifyProgress!=null)
 			VerifyProgress(m_dVerifyPrevProgress + dPart * pdProgress, Size);
 		}
@@ -181,7 +181,7 @@ namespace obrorio
 			if(VerifyChildProgress!=null)
 			VerifyChildProgress(pdProgress, pfFile.Name);
 
-			double dPart = (double)pfFile.Size / (double)Size;
+			double dPart = (double)pfFile.Size / Size;
 			if(VerifyProgress!=null)
 				VerifyProgress(m_dVerifyPrevProgress + dPart * pdProgress, Size);
 		}
@@ -481,8 +481,7 @@ namespace obrorio
 						}
 						else
 						{
-							string sLastRoot="";
-							sLastRoot = GetLastRoot(sFullFileName);
+							string sLastRoot = GetLastRoot(sFullFileName);
 							
 							if(IsNewRoot(sLastRoot,alTopRoots))
 							{
@@ -518,14 +517,13 @@ namespace obrorio
 				// subfolder is processed.
 				rezultat ="";
 				alREzulteti.Clear();
-				string Folder_SubFolder = pFolder.Name + @"\" + pFolder.m_alFolders[i].Name;
 				string Folder_SubFolderAndFileName = Recur(pFolder) + pFolder.m_alFolders[i].Name;
 
 				string Folder_SubFolderAndFileName2 =  SrediRezulteti(alREzulteti) + pFolder.m_alFolders[i].Name;
 				string sCleanedString = GetSubFolderAndFileName(Folder_SubFolderAndFileName2, psRootFolderName);
 				// When the root name is not found, the uncut path is kept.
 				if(sCleanedString!=null)
-					Folder_SubFolderAndFileName2 = GetSubFolderAndFileName(Folder_SubFolderAndFileName2, psRootFolderName);
+					Folder_SubFolderAndFileName2 = sCleanedString;
 				WriteFileNameToTextFile(Folder_SubFolderAndFileName2 + @"\" , sw);
 
 				WriteFoldersFilesNamesToTextFile(pFolder.m_alFolders[i], sw, psRootFolderName);
@@ -572,11 +570,7 @@ namespace obrorio
 			int iStartIndex = sFullFileName.LastIndexOf(sRootFolder);
 			if(iStartIndex !=-1)
 			{			
-				int pn_StartIndex, pn_SkipIndex;
-				pn_StartIndex = iStartIndex;
-				pn_SkipIndex = sFullFileName.Length-iStartIndex;
-				string sRetValue = sFullFileName.Substring(pn_StartIndex,pn_SkipIndex);
-				return sRetValue;
+				return sFullFileName.Substring(iStartIndex, sFullFileName.Length-iStartIndex);
 			}
 			return null;
 		}
@@ -690,7 +684,7 @@ namespace obrorio
 			else
 			{
 				int iIndex = sCurrentLine.IndexOf(" ");
-				sRetValue = sCurrentLine.Substring(0,iIndex).ToString();
+				sRetValue = sCurrentLine.Substring(0,iIndex);
 			}
 			fsCDsNames.Close();
 			srCDsNames.Close();

@@ -142,7 +142,7 @@ namespace obrorio
 		/// <summary>
 		/// Collects the mismatched source file paths of the last verification.
 		/// </summary>
-		ArrayList al = new ArrayList();
+		ArrayList m_alDifferentFiles = new ArrayList();
 
 
 		//Public functions
@@ -202,12 +202,12 @@ namespace obrorio
 		//care sunt diferite de cele ars
 		public ArrayList VerifyWrittenData(string[] SourceFolders, Folder fBurnedFolder)
 		{
-			string sDeviceName = Recorders[RecorderNum].DeviceName.ToString();
+			string sDeviceName = Recorders[RecorderNum].DeviceName;
 			string sDeviceLetter = GetDriveLetter(sDeviceName);
 
-			al = new ArrayList();
+			m_alDifferentFiles = new ArrayList();
 			CompareAllFolders(SourceFolders, sDeviceLetter);
-			return al;
+			return m_alDifferentFiles;
 		}
 
 		private string GetLastFolder(string sFoldersPath)
@@ -231,19 +231,17 @@ namespace obrorio
 			for(int i = 0; i<SourceFolders.Length; ++i)
 			{
 				// Each source folder was burned under its own name at the root of the disc.
-				CompareFolders(SourceFolders[i].ToString(), sDrive + GetLastFolder(SourceFolders[i].ToString()));
+				CompareFolders(SourceFolders[i], sDrive + GetLastFolder(SourceFolders[i]));
 			}
 		}
 
 		private FileInfo GetFileWithNameFromFolder(FileInfo fSearchFile, DirectoryInfo siDIrectory)
 		{
 			FileInfo fiWantedFile = null;
-			FileInfo fiCheckFile = null;
 
 			if (System.IO.File.Exists(siDIrectory.FullName + "\\" + fSearchFile.Name))
 			{
-				fiCheckFile = new FileInfo(siDIrectory.FullName + "\\" + fSearchFile.Name);
-				fiWantedFile = fiCheckFile;
+				fiWantedFile = new FileInfo(siDIrectory.FullName + "\\" + fSearchFile.Name);
 			}
 
 			return fiWantedFile;
@@ -252,12 +250,10 @@ namespace obrorio
 		private DirectoryInfo GetDirectoryWithNameFromFolder(DirectoryInfo diSearchDir, DirectoryInfo diDestDirectory)
 		{
 			DirectoryInfo diWantedDirectory = null;
-			DirectoryInfo diCheckDirectory = null;
 
 			if (Directory.Exists(diDestDirectory.FullName + "\\" + diSearchDir.Name))
 			{
-				diCheckDirectory = new DirectoryInfo(diDestDirectory.FullName + "\\" + diSearchDir.Name);
-				diWantedDirectory = diCheckDirectory;
+				diWantedDirectory = new DirectoryInfo(diDestDirectory.FullName + "\\" + diSearchDir.Name);
 			}
 
 			return diWantedDirectory;
@@ -280,9 +276,9 @@ namespace obrorio
 
 				// A file missing on the disc or differing in content is recorded by its source
 				// path.
-				if ((fSameFile == null) || ((fSameFile != null) && (!IsSameFiles(fCurrentFile.FullName.ToString(), fSameFile.FullName.ToString()))))
+				if ((fSameFile == null) || ((fSameFile != null) && (!IsSameFiles(fCurrentFile.FullName, fSameFile.FullName))))
 				{
-					al.Add(fCurrentFile.FullName );
+					m_alDifferentFiles.Add(fCurrentFile.FullName );
 				}
 			}
 
@@ -294,8 +290,7 @@ namespace obrorio
 				// reported.
 				if ((diSameDirectory != null))
 				{
-					string star = diSameDirectory.FullName.ToString();
-					CompareFolders(diCurrentDir.FullName.ToString(), star);
+					CompareFolders(diCurrentDir.FullName, diSameDirectory.FullName);
 				}
 			}
 		}

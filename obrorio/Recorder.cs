@@ -20,15 +20,15 @@ namespace obrorio
 		private string m_sVendor;
 		private string m_sModel;
 		private bool m_bCDInfoDone = true;
-		/// <summary>
-		/// Combines letter, vendor and model with spaces; Record takes the first character as the
-		/// drive letter.
-		/// </summary>
 		private bool IsCDInfoDone { get{return m_bCDInfoDone;} }
 
 		private int m_iFreeSpace = 0;
 		public int FreeSpace {get{return m_iFreeSpace;}}
 		
+		/// <summary>
+		/// Combines letter, vendor and model with spaces; Record takes the first character as the
+		/// drive letter.
+		/// </summary>
 		public string DeviceName 
 		{
 			get
