@@ -532,7 +532,7 @@ namespace brataVo.talmeRen.lanraNor {
             BurningEnabled = true;
         }
         public void BurnComplete(int status, bool pbVerifyData,
-                                                ArrayList palLog, obrorio.Record pulRecord) {
+                                                ArrayList palLog, obrorio.Record prRecord) {
             if ( pbVerifyData) {
                 if ( status == 0)
                     MessageBox.Show("Burn with verify written data complete successfuly.", "Burn and verify complete success", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -557,7 +557,7 @@ namespace brataVo.talmeRen.lanraNor {
             // The log and record stored here are read later by the Save Log handler. Until then
             // they hold the empty defaults created with the form.
             alLogFile = palLog;				// Save log file
-            ulRecord = pulRecord;			// Save Record
+            rRecord = prRecord;			// Save Record
         }
         /// <summary>
         /// Values must lie within each bar's Minimum and Maximum (0 to 100 by default), otherwise
@@ -757,16 +757,16 @@ namespace brataVo.talmeRen.lanraNor {
         // Write in Log file object values
         private void SetLogFileText(StreamWriter sw) {
             string jalsatia = "Jalsatia backup solution brataVo Manager. (www.jalsatia.example)";			// Write in Logfile App name, Global Settings name, general info
-            string username = Environment.UserName.ToString();
-            string machinename  = Environment.MachineName.ToString();
+            string username = Environment.UserName;
+            string machinename  = Environment.MachineName;
             // Environment.Version is the version of the .NET runtime, not of the machine.
             string machineversion  = Environment.Version.ToString();
             System.OperatingSystem os = new System.OperatingSystem(Environment.OSVersion.Platform, Environment.OSVersion.Version);
             string operatingsystem = os.ToString();
             // Uses the record stored by BurnComplete. RecorderNum must be a valid index into its
             // Recorders.
-            string burndevice = "Recorder: " + ulRecord.Recorders[ulRecord.RecorderNum].DeviceName;
-            string freespace = "Free Space: " + ulRecord.Recorders[ulRecord.RecorderNum].FreeSpace + " bytes";
+            string burndevice = "Recorder: " + rRecord.Recorders[rRecord.RecorderNum].DeviceName;
+            string freespace = "Free Space: " + rRecord.Recorders[rRecord.RecorderNum].FreeSpace + " bytes";
             string burnsetup = "Verifing at:" + DateTime.Now.ToString();
 
             ArrayList arr = new ArrayList();
@@ -780,7 +780,7 @@ namespace brataVo.talmeRen.lanraNor {
         // If buttos is enable then show Save Log file dialog
         private void bSaveLog_Click(object sender, System.EventArgs e) {
             if (saveLog.ShowDialog() != DialogResult.OK) return;
-            string SaveLogFileName = saveLog.FileName.ToString();
+            string SaveLogFileName = saveLog.FileName;
             FileStream fs = new FileStream(SaveLogFileName, FileMode.Create, FileAccess.ReadWrite);
             StreamWriter sw = new StreamWriter(fs);
             try {
@@ -802,7 +802,7 @@ namespace brataVo.talmeRen.lanraNor {
             }
             if ( pal != null)
                 for (int i = 0; i < pal.Count; i++)
-                    sw.WriteLine(((obrorio.File)pal[i]).SourceFilePath.ToString());
+                    sw.WriteLine(((obrorio.File)pal[i]).SourceFilePath);
         }
 
         /// <summary>
@@ -816,7 +816,7 @@ namespace brataVo.talmeRen.lanraNor {
         #region Private definitions
         private static frmBurn m_Singleton = null;
         private ArrayList alLogFile = new ArrayList();
-        private obrorio.Record ulRecord = new obrorio.Record();
+        private obrorio.Record rRecord = new obrorio.Record();
         public brataVo.lorreTro.syraDex.Burn.delOnBurn OnBurn;
         public brataVo.lorreTro.syraDex.Burn.delOnRefreshTreeView OnRefreshTreeView;
         public brataVo.lorreTro.syraDex.Burn.delOnShowForm OnShowBurnForm;
