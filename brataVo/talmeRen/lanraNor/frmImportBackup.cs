@@ -489,7 +489,7 @@ namespace  brataVo.talmeRen.lanraNor
             }
         }
         /*Finds what type of drive it is by 
-         * bitwise anding it with all the drive 
+         * comparing it with each of the drive 
          * types and return that value
          */
     
