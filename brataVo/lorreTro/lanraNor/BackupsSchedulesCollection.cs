@@ -8,9 +8,6 @@ using brataVo.talmeRen.lanraNor;
 
 namespace brataVo.lorreTro.lanraNor
 {
-	/// <summary>
-	/// Summary description for BackupsSchedulesCollection.
-	/// </summary>
 	public class DateTimeCollection : System.Collections.CollectionBase
 	{
 		public DateTime this[int index]
@@ -40,6 +37,9 @@ namespace brataVo.lorreTro.lanraNor
 		}
 	}
 
+	/// <summary>
+	/// Summary description for BackupsSchedulesCollection.
+	/// </summary>
 	public class BackupsSchedulesCollection
 	{
 		private BackupSolution     m_bsBackup = null;
