@@ -110,18 +110,20 @@ namespace brataVo.lorreTro.syraDex
 			}
 		}
 
+		// Verification runs on a thread of its own, so its callbacks reach the form on the form's
+		// thread (under Mono a message box shown from the verify thread can hang the program).
 		private void OnVerifyComplete(ArrayList palBadFiles)
 		{
-			m_fForm.BurnComplete(m_iBurnCompleteStatus, true, palBadFiles, m_ulR);
+			m_fForm.Invoke(new MethodInvoker(delegate { m_fForm.BurnComplete(m_iBurnCompleteStatus, true, palBadFiles, m_ulR); }));
 		}
 
 		public void OnVerifyChildProgress(double pdProgress, string psName)
 		{
-			m_fForm.SetVerifySmallProgressValue((int)(pdProgress * 100.0), psName);
+			m_fForm.Invoke(new MethodInvoker(delegate { m_fForm.SetVerifySmallProgressValue((int)(pdProgress * 100.0), psName); }));
 		}
 		public void OnVerifyProgress(double pdProgress, long plSize)
 		{
-			m_fForm.SetVerifyBigProgressValue((int)(pdProgress * 100.0));
+			m_fForm.Invoke(new MethodInvoker(delegate { m_fForm.SetVerifyBigProgressValue((int)(pdProgress * 100.0)); }));
 		}
 		public void OnShowForm()
 		{
