@@ -28,7 +28,7 @@ namespace brataVo.lorreTro.syraDex
 		/// Recorder and folder objects from obrorio; m_fRoot is rebuilt on every burn and is null
 		/// until the first one.
 		/// </summary>
-		obrorio.Record								m_ulR									= new obrorio.Record();
+		obrorio.Record								m_rRecord									= new obrorio.Record();
 		obrorio.Folder								m_fRoot								= null;
 
 		public Burn(BackupSolution pbsBackup)
@@ -36,14 +36,14 @@ namespace brataVo.lorreTro.syraDex
 			this.m_bsBackup																= pbsBackup;
 			// Burning stays disabled until the recorder layer raises AllRecordersReady.
 			m_fForm.BurningEnabled															= false;
-			m_ulR.OnFreeSpaceChanged													+= new obrorio.Record.delOnFreeSpaceChanged(OnFreeSpaceChanged);
-			m_ulR.AllRecordersReady														+= new obrorio.Record.AllRecordersReadyEventHandler(AllRecordersReady);
-			m_ulR.BurnComplete																+= new obrorio.Record.BurnCompleteEventHandler(BurnComplete);
-			m_ulR.UpdateProgressBar														+= new obrorio.Record.UpdateProgressBarEventHandler(UpdateProgressBar);
+			m_rRecord.OnFreeSpaceChanged													+= new obrorio.Record.delOnFreeSpaceChanged(OnFreeSpaceChanged);
+			m_rRecord.AllRecordersReady														+= new obrorio.Record.AllRecordersReadyEventHandler(AllRecordersReady);
+			m_rRecord.BurnComplete																+= new obrorio.Record.BurnCompleteEventHandler(BurnComplete);
+			m_rRecord.UpdateProgressBar														+= new obrorio.Record.UpdateProgressBarEventHandler(UpdateProgressBar);
 			// This event is added on every construction with no null check, so each new Burn adds
 			// another subscriber to the shared form.
 			m_fForm.RefreshRecordersFreeSize													+= new RefreshRecordersFreeSizeEventHandler(RefreshRecordersFreeSize);
-			m_ulR.Init();
+			m_rRecord.Init();
 
 			// The form is a singleton that outlives each Burn, so these handlers are attached only
 			// if none exists yet; a second Burn instance keeps the first instance's handlers.
@@ -106,7 +106,7 @@ namespace brataVo.lorreTro.syraDex
 			}
 			else
 			{
-				m_fForm.BurnComplete(status, false, null, m_ulR);
+				m_fForm.BurnComplete(status, false, null, m_rRecord);
 			}
 		}
 
@@ -114,7 +114,7 @@ namespace brataVo.lorreTro.syraDex
 		// thread (under Mono a message box shown from the verify thread can hang the program).
 		private void OnVerifyComplete(ArrayList palBadFiles)
 		{
-			m_fForm.Invoke(new MethodInvoker(delegate { m_fForm.BurnComplete(m_iBurnCompleteStatus, true, palBadFiles, m_ulR); }));
+			m_fForm.Invoke(new MethodInvoker(delegate { m_fForm.BurnComplete(m_iBurnCompleteStatus, true, palBadFiles, m_rRecord); }));
 		}
 
 		public void OnVerifyChildProgress(double pdProgress, string psName)
@@ -166,10 +166,10 @@ namespace brataVo.lorreTro.syraDex
 		private void RefreshRecorders()
 		{
 			m_fForm.ClearRecorders();
-			int iCount																			= m_ulR.Recorders.Count;
+			int iCount																			= m_rRecord.Recorders.Count;
 			for (int i = 0; i < iCount; i++)
 			{
-				m_fForm.AddRecorder(m_ulR.Recorders[i]);
+				m_fForm.AddRecorder(m_rRecord.Recorders[i]);
 			}
 		}
 		/// <summary>
@@ -276,7 +276,7 @@ namespace brataVo.lorreTro.syraDex
 		/// </summary>
 		public void OnBurn()
 		{
-			if(!m_ulR.CanBurn())																		return;
+			if(!m_rRecord.CanBurn())																		return;
 			
 			string sDestination																			= m_fForm.GetDestination();
 			if(sDestination.Length																		== 0)
@@ -295,7 +295,7 @@ namespace brataVo.lorreTro.syraDex
 			// iRecorderIndex is already known not to be -1 here, so this test is always true.
 			if (iRecorderIndex																			!= -1)
 			{
-				mediumFreeSpace																			= m_ulR.Recorders[iRecorderIndex].FreeSpace;
+				mediumFreeSpace																			= m_rRecord.Recorders[iRecorderIndex].FreeSpace;
 			} 
 			else
 			{
@@ -325,8 +325,8 @@ namespace brataVo.lorreTro.syraDex
 			// If no folder fitted, no burn starts and the form is left ready to burn again.
 			if(m_fRoot.Folders.Count																		> 0)
 			{
-				m_ulR.RecorderNum																		= iRecorderIndex;
-				m_ulR.Burn(m_fRoot, "JALSATIA_BACKUP");
+				m_rRecord.RecorderNum																		= iRecorderIndex;
+				m_rRecord.Burn(m_fRoot, "JALSATIA_BACKUP");
 			}
 			else
 			{
@@ -410,11 +410,11 @@ namespace brataVo.lorreTro.syraDex
 
 		private void RefreshRecordersFreeSize()
 		{
-			if (m_ulR.CanRefreshRecorders())
+			if (m_rRecord.CanRefreshRecorders())
 			{
-				for (int i = 0; i < m_ulR.Recorders.Count; i++)
+				for (int i = 0; i < m_rRecord.Recorders.Count; i++)
 				{
-					m_ulR.Recorders[i].RefreshFreeSpace();
+					m_rRecord.Recorders[i].RefreshFreeSpace();
 				}
 			}
 		}
