@@ -31,7 +31,7 @@ namespace brataVo.lorreTro.syraDex
         private void OnCdViewClick()
         {
             // This assumes exactly one selected item; with none selected it throws.
-            int iCdIndex = Convert.ToInt32(m_fForm.lwCdsLIst.SelectedItems[0].Index);
+            int iCdIndex = m_fForm.lwCdsLIst.SelectedItems[0].Index;
             
 			string sCdMark = m_fForm.lwCdsLIst.Items[iCdIndex].Text;
             
