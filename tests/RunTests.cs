@@ -238,6 +238,27 @@ public class RunTests
 			WaitFor(() => !brataVo.talmeRen.frmExecuteSchedule.Singleton.Visible);
 			WaitFor(() => frmLogs.Singleton.lvLogs.Items.Cast<Log>().Any(log => File.ReadAllText(log.Path).Contains("Timed")));
 
+			// Closing the window while a run works ends neither the run nor the program; the next
+			// run below shows a new window. The run's thread waits, once it names its backup, until
+			// the window is closed.
+			Form closing = brataVo.talmeRen.frmExecuteSchedule.Singleton;
+			Control current = (Control)App.Field(closing, "lBackup");
+			ManualResetEvent closed = new ManualResetEvent(false);
+			current.TextChanged += delegate { closed.WaitOne(); };
+			Schedule closingSchedule = scheduleSoon("Closing");
+			Backup closingBackup = NewBackup("btnNewFolderBackup", "frmFileBackup", delegate (Form dialog)
+			{
+				App.SetProperty(dialog, "Name", "Closing");
+				App.SetProperty(dialog, "Source", source);
+				App.SetProperty(dialog, "Destination", destination);
+				App.SetProperty(dialog, "BackupScheduleID", closingSchedule.ID);
+			});
+			WaitFor(() => current.Text == "Closing");
+			closing.Close();
+			closed.Set();
+			WaitFor(() => !((BackupSolution)App.Field(App.Main, "m_bsScheduleSolution")).IsWorking);
+			Assert.Equal("a", File.ReadAllText(Path.Combine(RunFolder(closingBackup), "Closing", "a.txt")));
+
 			// A run that fails (here no logs folder can be made) still ends: the window hides.
 			Form progress = brataVo.talmeRen.frmExecuteSchedule.Singleton;
 			int changes = 0;

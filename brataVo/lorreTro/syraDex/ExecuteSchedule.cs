@@ -116,8 +116,10 @@ namespace brataVo.lorreTro.syraDex
 			{
 				// The form is hidden, the icon reset, the errors mailed and the busy flag cleared
 				// after a failed or cancelled run too. The windows are changed on their own thread,
-				// without waiting for it, as a cancel comes from that thread.
-				m_fForm.BeginInvoke(new MethodInvoker(m_fForm.Hide));
+				// without waiting for it, as a cancel comes from that thread. A form the user has
+				// closed has no window left to hide.
+				if(m_fForm.IsHandleCreated)
+					m_fForm.BeginInvoke(new MethodInvoker(m_fForm.Hide));
 				frmBackupManage.Singleton.BeginInvoke(new MethodInvoker(frmBackupManage.Singleton.SetNormalIcon));
 				if(m_bsBackup.ErrorAttachment.Count							!= 0)
 				{
