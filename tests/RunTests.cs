@@ -210,8 +210,6 @@ public class RunTests
 			string source = Directory.CreateDirectory(Path.Combine(App.Folder, "timed-source")).FullName;
 			File.WriteAllText(Path.Combine(source, "a.txt"), "a");
 			string destination = Directory.CreateDirectory(Path.Combine(App.Folder, "timed-destination")).FullName;
-			brataVo.talmeRen.frmExecuteSchedule.Singleton.Show();
-			brataVo.talmeRen.frmExecuteSchedule.Singleton.Close();
 			Func<string, Schedule> scheduleSoon = delegate (string name)
 			{
 				App.Open(frmSchedules.Singleton);
